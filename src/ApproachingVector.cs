@@ -370,7 +370,7 @@ public class ApproachingVector : MonoBehaviour {
 		lstPositions[indCreation] = pGPS;
 		
 		//desativa a criacao
-		if(indCreation + 1 > -lstPositions.Length){
+		if(indCreation + 1 >= lstPositions.Length){
 			CancelInvoke("createWayPoint");
 			GPSPointsReady = true;
 		}

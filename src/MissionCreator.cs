@@ -143,6 +143,7 @@ public class MissionCreator : MonoBehaviour {
 				break;
 			}
 		}
+		MissionGenerator.posicaoFinal = finalAirport.transform.position;
 
 		// mission.aeroportoInicial must match a child Airport's name, or this call throws on a
 		// null reference.
@@ -187,6 +188,7 @@ public class MissionCreator : MonoBehaviour {
 			
 			// Flushes progress to disk before the scene changes.
 			PlayerPrefs.Save();
+			return true;
 		}
 		return false;
 	}

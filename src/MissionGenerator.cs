@@ -283,6 +283,7 @@ public class MissionGenerator : MonoBehaviour {
 					orderedCount++;
 				}
 			}
+			missionJSON = new TextAsset(fullArray.ToString());
 		}
 	}
 	/// <summary>

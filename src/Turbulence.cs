@@ -17,6 +17,7 @@ public class Turbulence : MonoBehaviour
         aircraft = (Aircraft)GameObject.FindObjectOfType(typeof(Aircraft));
 
         firstPosition = gameObject.transform.localPosition;
+        turbulence();
     }
 
     /// <summary>
