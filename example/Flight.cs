@@ -41,6 +41,10 @@ namespace Example
 			};
 			loading.lateLoad = Prefabs.LateLoad.ToArray();
 
+			GameObject minimap = Scenes.Make("Minimap", hud.transform, Vector3.zero);
+			Camera minimapCamera = Scenes.Make("MinimapCamera", minimap.transform, new Vector3(0, 0, -10), typeof(Camera), typeof(CameraSquareSize)).GetComponent<Camera>();
+			minimapCamera.orthographic = true;
+
 			BuildCockpit(world);
 			BuildControls(world);
 			BuildEffects(world);
