@@ -91,7 +91,8 @@ namespace UnityEngine
 			pendingLevel = asyncLevel = null; asyncOperation = null;
 			now = fixedNow = 0; Time.timeScale = 1; Time.deltaTime = 0; Time.frameCount = 0;
 			Input.Clear(); Debug.lines.Clear(); AudioListener.pause = false;
-			Application.platform = RuntimePlatform.LinuxPlayer; Application.loadedLevelName = string.Empty;
+			Application.platform = RuntimePlatform.LinuxPlayer; Application.loadedLevelName = string.Empty; Application.quitRequested = false;
+			Screen.width = 1920; Screen.height = 1080;
 		}
 
 		public static void Frame()
@@ -100,8 +101,9 @@ namespace UnityEngine
 			Input.BeginFrame();
 			float dt = frameTime * Time.timeScale;
 			now += dt; Time.deltaTime = dt; Time.frameCount++;
-			foreach (Behaviour b in Receivers("Start"))
+			foreach (Behaviour b in Receivers("Start").ToArray())
 				if (!b.started && b.awoken && b.isEnabled && !b.destroyed && b.go.activeInHierarchy) RunStart(b);
+			Receivers("Start").RemoveAll(b => b.started);
 			while (Time.timeScale > 0 && fixedNow + Time.fixedDeltaTime <= now + 1e-7)
 			{
 				fixedNow += Time.fixedDeltaTime;
@@ -157,6 +159,8 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.transform.parent == null && !go.persistent) DestroyNow(go);
 			Application.loadedLevelName = name;
+			RenderSettings.fogDensity = 0.01f;
+			RenderSettings.fogColor = Color.white;
 			if (sceneLoaded != null) sceneLoaded(name);
 			buildingScene++;
 			try { build(); } finally { buildingScene--; }
@@ -179,7 +183,7 @@ namespace UnityEngine
 			if (c is Rigidbody) bodies.Add((Rigidbody)c);
 			if (c is Behaviour)
 				foreach (string m in frameMessages)
-					if (FindMethod(c.GetType(), m, false) != null) Receivers(m).Add((Behaviour)c);
+					if (m == "Start" || FindMethod(c.GetType(), m, false) != null) Receivers(m).Add((Behaviour)c);
 		}
 
 		static List<Behaviour> Receivers(string message)
