@@ -93,6 +93,7 @@ namespace UnityEngine
 			Input.Clear(); Debug.lines.Clear(); AudioListener.pause = false;
 			Application.platform = RuntimePlatform.LinuxPlayer; Application.loadedLevelName = string.Empty; Application.quitRequested = false;
 			Screen.width = 1920; Screen.height = 1080;
+			sceneLoaded = null;
 		}
 
 		public static void Frame()
