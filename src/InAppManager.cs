@@ -42,52 +42,77 @@ public class InAppManager : MonoBehaviour
 		
 			AdMobUIManager.sharedInstace().onBuyNoAds();
 		
-			// After a no-ads purchase, shows the owned marker on the remove-ads button.
+			// After a no-ads purchase, shows the owned marker on the remove-ads button; the hangar
+			// hides that button, as its Start does once no-ads is owned.
+			if (openMenu() is MainMenuController1) {
+				MainMenuController1.sharedInstace().buttonButtonRemoveADs.SetActive(false);
+				return;
+			}
 			UISprite guiTexture = MainMenuController.sharedInstance().buttonButtonRemoveADs.transform.FindChild(MainMenuController.OWN_AIRCRAFT).GetComponent<UISprite>();
 			guiTexture.enabled = true;
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_CEZNA].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_CESSNA172);
+            aircraftPurchased(PREFAB_NAME_CESSNA172);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_BEACH_B].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_BEECH_MUSKETEER);
+            aircraftPurchased(PREFAB_NAME_BEECH_MUSKETEER);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_LEEJET_60].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_LEARJET60XR);
+            aircraftPurchased(PREFAB_NAME_LEARJET60XR);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_BOING_757].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_BOEING_757);
+            aircraftPurchased(PREFAB_NAME_BOEING_757);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_BOING707].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_BOEING_707);
+            aircraftPurchased(PREFAB_NAME_BOEING_707);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_B747].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_BOEING_747);
+            aircraftPurchased(PREFAB_NAME_BOEING_747);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_ARBUS_320].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_A320);
+            aircraftPurchased(PREFAB_NAME_A320);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_AV_24].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_ANTONOV24);
+            aircraftPurchased(PREFAB_NAME_ANTONOV24);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_AV_12].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_ANTONOV12);
+            aircraftPurchased(PREFAB_NAME_ANTONOV12);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_AERO_147].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_BAE_147);
+            aircraftPurchased(PREFAB_NAME_BAE_147);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_RS_35].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_SU35);
+            aircraftPurchased(PREFAB_NAME_SU35);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_MG_29].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_MIG29);
+            aircraftPurchased(PREFAB_NAME_MIG29);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_FIGHTER_22].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_F22);
+            aircraftPurchased(PREFAB_NAME_F22);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_FIGHTER_18].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_F18);
+            aircraftPurchased(PREFAB_NAME_F18);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_FIGHTER_86].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_F86);
+            aircraftPurchased(PREFAB_NAME_F86);
 		}else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_AV_GUN].Id) {
-            MainMenuController.sharedInstance().aircraftPurchased(PREFAB_NAME_ANTONOV_MILITAR);
+            aircraftPurchased(PREFAB_NAME_ANTONOV_MILITAR);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_PCK_SMALL].Id) {
-            MainMenuController.sharedInstance().aircraftPackPurchased("Small");
+            openMenu().SendMessage("aircraftPackPurchased", "Small");
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_PCK_COMERCIAL].Id) {
-            MainMenuController.sharedInstance().aircraftPackPurchased("Comercial");
+            openMenu().SendMessage("aircraftPackPurchased", "Comercial");
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_PCK_CARGO].Id) {
-            MainMenuController.sharedInstance().aircraftPackPurchased("Cargo");
+            openMenu().SendMessage("aircraftPackPurchased", "Cargo");
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_PCK_ARMY].Id) {
-            MainMenuController.sharedInstance().aircraftPackPurchased("Jet");
+            openMenu().SendMessage("aircraftPackPurchased", "Jet");
 		} else {
-            MainMenuController.sharedInstance().updateLabelAvailableMoneyAndGas();
+            openMenu().SendMessage("updateLabelAvailableMoneyAndGas");
 		}
+    }
+
+    /// <summary>
+    /// Whichever main menu is open: the grid (MainMenuController) or the hangar
+    /// (MainMenuController1). A destroyed menu compares equal to null.
+    /// </summary>
+    public static MonoBehaviour openMenu()
+    {
+        if (MainMenuController.sharedInstance() != null) {
+            return MainMenuController.sharedInstance();
+        }
+        return MainMenuController1.sharedInstace();
+    }
+
+    /// <summary>
+    /// Tells the open menu that an aircraft was bought; the hangar's handler is aircraftPurchased1.
+    /// </summary>
+    static void aircraftPurchased(string prefabName)
+    {
+        openMenu().SendMessage(openMenu() is MainMenuController ? "aircraftPurchased" : "aircraftPurchased1", prefabName);
     }
 
     /// <summary>

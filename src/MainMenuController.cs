@@ -243,6 +243,8 @@ public class MainMenuController : MonoBehaviour
 			spriteMissionCompleted.gameObject.SetActive(true);
 		else
 			spriteMissionCompleted.gameObject.SetActive(false);
+		// The weather button shows the choice kept for this aircraft and mission.
+		updateWeatherIcon();
 	}
 	
 	/// <summary>

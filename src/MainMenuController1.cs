@@ -443,7 +443,7 @@ public class MainMenuController1 : MonoBehaviour {
 				if(missionIndex >= MAX_MISSIONS_PER_AIRCRAFT){
 					currentHangarAircraftIndex = hangarAircraftIndex;
 					disableLastHangarAircraft(false);
-					hangarAircraftIndex = getMissionPlaneIndex(((Mission)arrayListOfMissions[missionIndex]).missionPlane.prefabName);
+					hangarAircraftIndex = getMissionPlaneIndex(((Mission)arrayListOfMissions[missionIndex]).missionPlane.name);
 					enableHangarAircraft(false);
 				}
 				

@@ -82,10 +82,10 @@ public class UnibillController : MonoBehaviour
 	void onBillerReady(UnibillState state) 
 	{
         Debug.Log("onBillerReady:" + state);
-		if( MainMenuController.sharedInstance() != null )
+		if( InAppManager.openMenu() != null )
 		{
 			isBillerReady = true;
-			MainMenuController.sharedInstance().updatePrice();
+			InAppManager.openMenu().SendMessage("updatePrice");
 		}
 		else
 		{
@@ -95,10 +95,10 @@ public class UnibillController : MonoBehaviour
 
 	void updatePrice()
 	{
-		if( MainMenuController.sharedInstance() != null )
+		if( InAppManager.openMenu() != null )
 		{
 			isBillerReady = true;
-			MainMenuController.sharedInstance().updatePrice();
+			InAppManager.openMenu().SendMessage("updatePrice");
 			// Stops polling once the prices are pushed.
 			CancelInvoke( "updatePrice" );
 		}
