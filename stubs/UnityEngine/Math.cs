@@ -142,8 +142,7 @@ namespace UnityEngine
 		{
 			a %= 360f;
 			if (a < 0) a += 360f;
-			if (a >= 359.9999f) a = 0;
-			return a;
+			return a >= 359.9999f || a < 0.0001f ? 0f : a;
 		}
 
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
