@@ -11,6 +11,12 @@ public class GearControl : MonoBehaviour
 	private WheelCollider[] wheels;
     public bool invert;
 
+	void Awake ()
+	{
+		// The flag outlives the scene: each new aircraft starts with its gear down.
+		gearDown = true;
+	}
+
 	void Start ()
 	{
 		// A 2 s clip at speed 0.5 gives 4 s.

@@ -11,6 +11,7 @@ using UnityEngine;
 		//Guardo o valor máximo do throttle
 		private float throttle;
 		private float oldThrottle;
+		private float sentThrottle;
 
 		//Texturas de fundo de acordo com o avião
 		public GUITexture areaOneEngine;
@@ -120,6 +121,10 @@ using UnityEngine;
 
 			//caso esteja preenchido, basta atualizar os valores do throttle
 			if (engines != null) {
+				// Sent only when it changes, as ThrottleController does, so a slider's value holds.
+				if (throttle == sentThrottle)
+					return;
+				sentThrottle = throttle;
 				foreach (Engine engine in engines) {
 					// The throttle stays in 0..1 even though the setter accepts -1..1.
 					engine.ThrottleController.SetManualInputMinusOneToOne (throttle);

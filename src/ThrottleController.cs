@@ -68,11 +68,6 @@ public class ThrottleController : MonoBehaviour {
 	void FixedUpdate () {
 		throttle = input0To1;
 
-		// Nothing is sent while the value matches the last one sent.
-		if(throttle == oldInput) {
-			return;
-		}
-
 		if(Application.platform ==  RuntimePlatform.Android || Application.platform ==  RuntimePlatform.IPhonePlayer || Application.platform ==  RuntimePlatform.WP8Player || Application.platform ==  RuntimePlatform.BlackBerryPlayer) {
 
 		} else {
@@ -85,6 +80,11 @@ public class ThrottleController : MonoBehaviour {
 					slider.value = throttle;
 				}
 			}
+		}
+
+		// Nothing is sent while the value matches the last one sent, once the engines are found.
+		if(throttle == oldInput && engines != null) {
+			return;
 		}
 
 		// Engines are found once. The step that finds them only sets manual input, and values go

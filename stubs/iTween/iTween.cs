@@ -1,6 +1,7 @@
 // Stand-in for the iTween animation library: MoveTo moves an object to the given x/y(/z) over game
 // time with the given ease, in local or world space, then sends oncomplete; Stop ends the moves.
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -16,8 +17,12 @@ public class iTween : MonoBehaviour
 
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
+		// As iTween, a call identical to a running move (one made every frame) leaves that move running.
+		foreach (iTween t in target.GetComponents<iTween>())
+			if (t.running && t.args != null && t.args.Count == args.Count && args.Keys.Cast<object>().All(k => Equals(t.args[k], args[k]))) return;
 		Stop(target);
 		iTween tween = target.AddComponent<iTween>();
+		tween.args = args;
 		tween.isLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
 		tween.from = tween.isLocal ? target.transform.localPosition : target.transform.position;
 		tween.to = new Vector3(Get(args, "x", tween.from.x), Get(args, "y", tween.from.y), Get(args, "z", tween.from.z));
@@ -37,6 +42,7 @@ public class iTween : MonoBehaviour
 		return args.ContainsKey(key) ? System.Convert.ToSingle(args[key]) : fallback;
 	}
 
+	Hashtable args;
 	bool isLocal, running = true;
 	Vector3 from, to;
 	float duration, elapsed;
