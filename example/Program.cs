@@ -89,10 +89,12 @@ namespace Example
 			}
 		}
 
+		static string V(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", v.x, v.y, v.z); }
+
 		static void Show(GameObject go)
 		{
 			Transform t = go.transform;
-			Console.WriteLine("  " + go.name + (go.activeInHierarchy ? " active" : " inactive") + " position " + t.position + " rotation " + t.eulerAngles + " scale " + t.localScale);
+			Console.WriteLine("  " + go.name + (go.activeInHierarchy ? " active" : " inactive") + " position " + V(t.position) + " rotation " + V(t.eulerAngles) + " scale " + V(t.localScale));
 			foreach (Component c in go.GetComponentsInChildren<Component>(true))
 			{
 				string text = c is UILabel ? "label \"" + ((UILabel)c).text + "\""
