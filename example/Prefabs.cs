@@ -114,6 +114,7 @@ namespace Example
 			chase.GetComponent<AircraftCamera>().cameraIndex = 1;
 
 			GameObject cockpit = Scenes.Make("Cockpit", root.transform, new Vector3(0, 0.5f, 1.5f));
+			Flight.BuildAttitude(cockpit.transform);
 			Scenes.Make("ThrottleLever", cockpit.transform, new Vector3(0.2f, 0, 0.3f), typeof(ThrottleStick));
 			Scenes.Make("PedalLeft", cockpit.transform, new Vector3(-0.2f, -0.5f, 0.5f), typeof(RudderPedal));
 			Scenes.Make("PedalRight", cockpit.transform, new Vector3(0.2f, -0.5f, 0.5f), typeof(RudderPedal)).GetComponent<RudderPedal>().DeflectionMeters = -0.1f;
