@@ -1,7 +1,10 @@
 // CenaBoeing, the flight: MissionCreator, MissionGenerator and LoadingManager on the root "World",
 // which holds the airports of the mission file (Airport with its runways, a runway strip in layer
-// 11 and a Waypoint at each runway end, named after that end's direction); the stand-ins that
-// LoadingManager swaps for the streamed pieces; then the cockpit, controls and effects.
+// 11 and a Waypoint at each runway end, named after that end's direction, turned as the imported
+// marker models are (X 270, then the heading), which the route's fixed angles expect); the stand-ins
+// that LoadingManager swaps for the streamed pieces; the approach guides ("Approach" with
+// NewApproachingVector, "ApproachGuide" with the older ApproachingVector); the HUD's mission texts;
+// then the cockpit, controls and effects.
 using System.Linq;
 using UnityEngine;
 
@@ -9,7 +12,7 @@ namespace Example
 {
 	public static partial class Flight
 	{
-		public static Vector3 TerrainPivot(int x, int z) { return new Vector3(-40000 + x * 40000, 0, -10000 + z * 30000); }
+		public static Vector3 TerrainPivot(int x, int z) { return new Vector3(-40000 + x * 40000, 0, -8000 + z * 30000); }
 
 		public static void Build()
 		{
@@ -21,6 +24,13 @@ namespace Example
 			creator.missionCompletedText = Scenes.Make("MissionCompleted", hud.transform, Vector3.zero, typeof(UILabel));
 			creator.missionCompletedText.GetComponent<UILabel>().text = "Mission complete!";
 			creator.missionCompletedText.SetActive(false);
+			Scenes.Make("MissionDescription", hud.transform, Vector3.zero, typeof(UILabel), typeof(MissionDescription));
+			MissionTip tip = Scenes.Make("MissionTip", hud.transform, Vector3.zero, typeof(MissionTip)).GetComponent<MissionTip>();
+			tip.cam = Scenes.Make("HUDCamera", hud.transform, new Vector3(0, 0, -10), typeof(Camera)).GetComponent<Camera>();
+			tip.cam.orthographic = true;
+			tip.text = Scenes.Make("TipText", tip.transform, Vector3.zero, typeof(MeshRenderer), typeof(TextMesh)).GetComponent<TextMesh>();
+			tip.text.text = "Aqui vem o texto falando sobre a missao atual";
+			tip.tipBar = Scenes.Make("TipBar", tip.transform, Vector3.zero, typeof(MeshRenderer));
 			foreach (AirportSpec a in World.Airports) BuildAirport(world.transform, a);
 
 			LoadingManager loading = world.GetComponent<LoadingManager>();
@@ -40,6 +50,8 @@ namespace Example
 				Scenes.Make("Scenery_lighthouse", scenery, new Vector3(12500, 0, -14500)),
 			};
 			loading.lateLoad = Prefabs.LateLoad.ToArray();
+			Scenes.Make("Approach", null, Vector3.zero, typeof(NewApproachingVector)).GetComponent<NewApproachingVector>().wayPointPrefab = Prefabs.WaypointMarker;
+			Scenes.Make("ApproachGuide", null, Vector3.zero, typeof(ApproachingVector)).GetComponent<ApproachingVector>().wayPointPrefab = Prefabs.WaypointMarker;
 
 			GameObject minimap = Scenes.Make("Minimap", hud.transform, Vector3.zero);
 			Camera minimapCamera = Scenes.Make("MinimapCamera", minimap.transform, new Vector3(0, 0, -10), typeof(Camera), typeof(CameraSquareSize)).GetComponent<Camera>();
@@ -70,8 +82,8 @@ namespace Example
 				strip.transform.localRotation = heading;
 				strip.GetComponent<BoxCollider>().size = new Vector3(r.width, 1, r.length);
 				strip.GetComponent<BoxCollider>().center = new Vector3(0, -0.5f, 0);
-				Scenes.Make(r.top, go.transform, -along, typeof(MeshRenderer), typeof(Waypoint)).transform.localRotation = heading;
-				Scenes.Make(r.down, go.transform, along, typeof(MeshRenderer), typeof(Waypoint)).transform.localRotation = Quaternion.Euler(0, r.heading + 180, 0);
+				Scenes.Make(r.top, go.transform, -along, typeof(MeshRenderer), typeof(Waypoint)).transform.localRotation = Quaternion.Euler(270, r.heading, 0);
+				Scenes.Make(r.down, go.transform, along, typeof(MeshRenderer), typeof(Waypoint)).transform.localRotation = Quaternion.Euler(270, r.heading + 180, 0);
 			}
 		}
 	}

@@ -35,6 +35,7 @@ namespace Example
 			GearClip = new AudioClip("Gear", 1f);
 			Explosion = EngineLoop.Prefab(null, () => Scenes.Make("Explosion", null, Vector3.zero, typeof(ParticleEmitter)));
 			Flame = EngineLoop.Prefab(null, () => Scenes.Make("Flame", null, Vector3.zero, typeof(ParticleEmitter)));
+			WaypointMarker = Piece(null, "WaypointMarker", Vector3.zero);
 			for (int i = 0; i < World.Aircraft.Length; i++)
 			{
 				AircraftSpec spec = World.Aircraft[i];

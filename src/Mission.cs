@@ -15,4 +15,9 @@ public class Mission {
 	public string reward;
 	public string fuel;
 	public MissionPlane missionPlane;
+
+	/// <summary>Names the mission in log lines.</summary>
+	public override string ToString() {
+		return aeroportoInicial + " runway " + direction + " to " + aeroportoFinal;
+	}
 }

@@ -12,4 +12,9 @@ public class MissionPlane {
 	public string group;
 	public string bundleId;
 	public ArrayList missions = new ArrayList();
+
+	/// <summary>Names the plane in log lines.</summary>
+	public override string ToString() {
+		return prefabName;
+	}
 }
