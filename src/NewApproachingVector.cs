@@ -391,6 +391,7 @@ public class NewApproachingVector : MonoBehaviour
 				}
 				index++;
 			}
+			GPSPointsReady = true;
 					
 		}
 	}

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>
 /// The flight scene's instruments, GPS and minimap, through the start's CenaBoeing builder. With no
 /// mission chosen the scene flies the Cessna 172 (one engine of 4000 at max RPM, mass 1000) from
-/// XNOR to XVAL (-56000, 0, 22000). The route points are filled here as NewApproachingVector would.
+/// XNOR to XVAL (-56000, 0, 22000).
 /// </summary>
 public class CockpitTests : GameTest
 {
@@ -117,28 +117,26 @@ public class CockpitTests : GameTest
 	}
 
 	[Fact]
-	public void GpsRouteLineRebuildsFromRoutePointsUntilReadyThenStays()
+	public void GpsRouteLineIsDrawnFromTheRouteOnceItIsReadyThenStays()
 	{
 		GameObject plane = Fly();
-		Set(plane, new Vector3(-18000, 500, 16000), Vector3.zero, Vector3.zero);
 		LineRenderer line = Find("GPS-Line").GetComponent<LineRenderer>();
 		Assert.Equal(NewApproachingVector.lstPositions.Length, line.positionCount);
-		Assert.Equal(new Vector3(-18000, 500, 16000), line.GetPosition(3));
-		NewApproachingVector.lstPositions[1] = new Positioning { pos = new Vector3(-17000, 600, 15000) };
-		NewApproachingVector.lstPositions[3] = new Positioning { pos = new Vector3(-16000, 700, 14000) };
+		// before the first rebuild every vertex sits on the aircraft
+		Assert.Equal(plane.transform.position, line.GetPosition(5));
+		Assert.True(NewApproachingVector.GPSPointsReady);
 		EngineLoop.Run(0.2f);
-		// before any point the aircraft is repeated, an empty slot repeats the last point
-		Assert.Equal(new Vector3(-18000, 500, 16000), line.GetPosition(0));
-		Assert.Equal(new Vector3(-17000, 10, 15000), line.GetPosition(1));
-		Assert.Equal(new Vector3(-17000, 600, 15000), line.GetPosition(2));
-		Assert.Equal(new Vector3(-16000, 10, 14000), line.GetPosition(3));
-		NewApproachingVector.lstPositions[5] = new Positioning { pos = new Vector3(-15000, 700, 13000) };
-		NewApproachingVector.GPSPointsReady = true;
-		EngineLoop.Run(0.2f);
-		Assert.Equal(new Vector3(-15000, 10, 13000), line.GetPosition(5));
-		NewApproachingVector.lstPositions[5] = new Positioning { pos = Vector3.zero };
+		Positioning[] route = NewApproachingVector.lstPositions;
+		int last = Array.FindLastIndex(route, p => p != null);
+		Assert.Equal(new Vector3(route[0].pos.x, 10, route[0].pos.z), line.GetPosition(0));
+		Assert.Equal(new Vector3(route[last].pos.x, 10, route[last].pos.z), line.GetPosition(last));
+		// an empty slot repeats the last point
+		Assert.Equal(route[last].pos, line.GetPosition(last + 1));
+		// the route is ready, so the line stays
+		Vector3 first = line.GetPosition(0);
+		route[0] = new Positioning { pos = Vector3.zero };
 		EngineLoop.Run(0.4f);
-		Assert.Equal(new Vector3(-15000, 10, 13000), line.GetPosition(5));
+		Assert.Equal(first, line.GetPosition(0));
 	}
 
 	[Fact]
