@@ -89,7 +89,7 @@ namespace Example
 			}
 		}
 
-		static string V(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", v.x, v.y, v.z); }
+		static string V(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", v.x, v.y, v.z).Replace("-0,", "0,").Replace("-0)", "0)"); }
 
 		static void Show(GameObject go)
 		{
