@@ -134,6 +134,7 @@ namespace Example
 				jet.emitterFlash = Emitter(jet.transform, "Flash", 0.6f);
 				jet.emitterSparcle = Emitter(jet.transform, "Sparcle", 0.3f);
 			}
+			AircraftEffects(root);
 			return root;
 		}
 

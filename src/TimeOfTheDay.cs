@@ -28,7 +28,7 @@ public class TimeOfTheDay : MonoBehaviour {
 		
 		light.enabled = on;
 		
-		Transform[] trans = this.GetComponentsInChildren<Transform>();
+		Transform[] trans = this.GetComponentsInChildren<Transform>(true);
 		foreach (Transform t in trans){
 			// Children follow the light, but this object stays active so Update keeps watching for
 			// changes.

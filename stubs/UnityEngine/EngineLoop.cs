@@ -100,7 +100,7 @@ namespace UnityEngine
 			Input.BeginFrame();
 			float dt = frameTime * Time.timeScale;
 			now += dt; Time.deltaTime = dt; Time.frameCount++;
-			foreach (Behaviour b in Receivers("Start"))
+			foreach (Behaviour b in Receivers("Start").ToArray())
 				if (!b.started && b.awoken && b.isEnabled && !b.destroyed && b.go.activeInHierarchy) RunStart(b);
 			while (Time.timeScale > 0 && fixedNow + Time.fixedDeltaTime <= now + 1e-7)
 			{
@@ -179,7 +179,7 @@ namespace UnityEngine
 			if (c is Rigidbody) bodies.Add((Rigidbody)c);
 			if (c is Behaviour)
 				foreach (string m in frameMessages)
-					if (FindMethod(c.GetType(), m, false) != null) Receivers(m).Add((Behaviour)c);
+					if (m == "Start" || FindMethod(c.GetType(), m, false) != null) Receivers(m).Add((Behaviour)c);
 		}
 
 		static List<Behaviour> Receivers(string message)
