@@ -18,13 +18,11 @@ public class EffectsTests : GameTest
 		return GameObject.FindGameObjectWithTag("Player");
 	}
 
-	static void Throttle(GameObject aircraft, float value)
+	/// <summary>Moves the on-screen throttle as the digit keys do (its area is found 0.05 s into the flight).</summary>
+	static void Throttle(float value)
 	{
-		foreach (Engine e in aircraft.GetComponentsInChildren<Engine>())
-		{
-			e.ThrottleController.SetInputSource(InputController.InputSource.Manual);
-			e.ThrottleController.SetManualInputMinusOneToOne(value);
-		}
+		if (Time.time < 0.1f) RunTo(0.1f);
+		Object.FindObjectOfType<JoystickThrottle>().setPositionZeroAUm(0, value);
 	}
 
 	static T[] All<T>() where T : Object { return (T[])Object.FindObjectsOfType(typeof(T)); }
@@ -212,7 +210,7 @@ public class EffectsTests : GameTest
 		Engine[] engines = aircraft.GetComponentsInChildren<Engine>();
 		EngineLoop.Run(0.1f);
 		Assert.Equal(1f, jet.emitterFire.minEnergy, 3);
-		Throttle(aircraft, 1);
+		Throttle(1);
 		engines[1].ThrottleController.SetManualInputMinusOneToOne(0);
 		EngineLoop.Frame();
 		Assert.Equal(new[] { 4f, 4f, 2f, 0.8f, 0.4f }, new[] { jet.emitterFire.minEnergy, jet.emitterFire.maxEnergy, jet.emitterCircle.minEnergy, jet.emitterFlash.maxEnergy, jet.emitterSparcle.minEnergy }.Select(e => (float)System.Math.Round(e, 3)));
@@ -231,7 +229,7 @@ public class EffectsTests : GameTest
 		Assert.Equal(engines.Select(e => e.transform.position), smoke.Cast<Transform>().Select(t => t.position));
 		ParticleEmitter puff = smoke.GetChild(1).particleEmitter;
 		Assert.Equal(-4f * 3000 / 10000, puff.localVelocity.z, 3);
-		Throttle(aircraft, 1);
+		Throttle(1);
 		EngineLoop.Frame();
 		Assert.Equal(-4f, puff.localVelocity.z, 3);
 		engines[0].CurrentEngineState = Engine.EngineState.Off;
@@ -246,7 +244,7 @@ public class EffectsTests : GameTest
 		PropelerController prop = aircraft.GetComponentInChildren<PropelerController>();
 		foreach (float[] step in new[] { new[] { 0f, 0f, 0.9f }, new[] { 0.5f, 0.5f, 0.4f }, new[] { 0.9f, 0.7f, 0f }, new[] { 1f, 0.7f, 0f } })
 		{
-			Throttle(aircraft, step[0]);
+			Throttle(step[0]);
 			EngineLoop.Run(0.04f);
 			Assert.Equal(step[1], prop.propelerFast.color.a, 3);
 			Assert.Equal(step[2], prop.propeler.color.a, 3);
