@@ -37,7 +37,7 @@ namespace Example
 
 		public static readonly AirportSpec[] Airports =
 		{
-			A("XCEN", "Central International", Airport.airportSize.aeroportoInternacional, 0, 0, new RunwaySpec("09", "27", 90, 3000, 45), new RunwaySpec("18", "36", 180, 3000, 45)),
+			A("XCEN", "Central International", Airport.airportSize.aeroportoInternacional, 0, -1000, new RunwaySpec("09", "27", 90, 3000, 45), new RunwaySpec("18", "36", 180, 3000, 45)),
 			A("XSUL", "South International", Airport.airportSize.aeroportoInternacional, 12000, -14000, new RunwaySpec("13", "31", 130, 3000, 45)),
 			A("XNOR", "North Regional", Airport.airportSize.aeroporto, -18000, 16000, new RunwaySpec("05", "23", 50, 2000, 30)),
 			A("XOES", "West Regional", Airport.airportSize.aeroporto, -42000, -6000, new RunwaySpec("10", "28", 100, 2000, 30)),

@@ -110,7 +110,7 @@ public class MissionTests : GameTest, IDisposable
 	{
 		PlayerPrefs.SetInt(MissionCreator.WEATHER, 2);
 		GameObject plane = Fly(0, 0);
-		Assert.True(Near(new Vector3(-1500, 1.5f, 0), plane.transform.position));
+		Assert.True(Near(new Vector3(-1500, 1.5f, -1000), plane.transform.position));
 		Assert.True(Quaternion.Angle(Quaternion.Euler(0, 90, 0), plane.transform.rotation) < 0.1f);
 		Assert.Equal(2, TimeOfTheDay.wheater);
 		Assert.Equal(Runway("XLES"), MissionGenerator.posicaoFinal);
