@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,11 +17,29 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		PlayerPrefs.file = prefs;
+		Restart();
+		Example.Scenes.Register(false);
+	}
+
+	/// <summary>A fresh start of the program over the preferences saved so far.</summary>
+	protected static void Restart()
+	{
 		EngineLoop.Reset();
 		Unibiller.Reset();
+		PlayerPrefs.file = PlayerPrefs.file;
 		AdMob.banner = null;
-		PlayerPrefs.file = prefs;
-		Example.Scenes.Register(false);
+		// the scripts' statics that outlive scenes
+		ForgetMissionFile();
+		typeof(AdMobUIManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		MissionGenerator.setCurrentMission(null);
+		UnibillController.isBillerReady = false;
+	}
+
+	/// <summary>MissionGenerator parses the mission file once and keeps it; this makes it parse again.</summary>
+	protected static void ForgetMissionFile()
+	{
+		typeof(MissionGenerator).GetField("lstMissionPlanes", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	public void Dispose() { File.Delete(prefs); }

@@ -6,13 +6,6 @@ using Xunit;
 /// <summary>Splash, Loading, the hangar and grid menus, the store and the ads, run from the start.</summary>
 public class MenuTests : GameTest
 {
-	public MenuTests()
-	{
-		// statics a fresh run of the program starts without
-		UnibillController.isBillerReady = false;
-		AdMobUIManager.sharedInstace().placement = AdMobAdPlacement.TopLeft;
-	}
-
 	static T Of<T>(string name, string child = null) where T : Component
 	{
 		Transform t = Find(name).transform;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,18 +8,8 @@ using Xunit;
 /// The missions: the mission file, its generation, a mission's start in the flight scene, scenery
 /// streaming, the approach route, landing and crash, the mission texts and the mission check.
 /// </summary>
-public class MissionTests : GameTest, IDisposable
+public class MissionTests : GameTest
 {
-	public MissionTests() { Fresh(); }
-	public new void Dispose() { Fresh(); base.Dispose(); }
-
-	/// <summary>The mission file and the chosen mission outlive scenes (statics): a fresh run has neither.</summary>
-	static void Fresh()
-	{
-		typeof(MissionGenerator).GetField("lstMissionPlanes", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		MissionGenerator.setCurrentMission(null);
-	}
-
 	static ArrayList Planes() { return MissionGenerator.loadMissionFile(); }
 	static Mission M(int plane, int n) { return (Mission)((MissionPlane)Planes()[plane]).missions[n]; }
 	static int Count(string name) { return UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == name); }
@@ -65,8 +54,7 @@ public class MissionTests : GameTest, IDisposable
 		Assert.Equal(Unibiller.AllPurchasableItems[UnibillController.IAP_CEZNA].Id, ((MissionPlane)planes[0]).bundleId);
 		Assert.All(planes.Cast<MissionPlane>(), p => Assert.NotNull(p.bundleId));
 
-		EngineLoop.Reset();
-		Fresh();
+		Restart();
 		EngineLoop.LoadLevel("CenaBoeing");
 		Assert.All(Planes().Cast<MissionPlane>(), p => Assert.Null(p.bundleId));
 	}
@@ -78,7 +66,7 @@ public class MissionTests : GameTest, IDisposable
 		MissionGenerator generator = Find("World").GetComponent<MissionGenerator>();
 		generator.generateMissionFile = true;
 		EngineLoop.Frame();
-		Fresh();
+		ForgetMissionFile();
 		ArrayList planes = Planes();
 		Assert.Equal(Example.World.Aircraft.Select(a => a.prefab), planes.Cast<MissionPlane>().Select(p => p.prefabName));
 		foreach (MissionPlane plane in planes)
@@ -126,7 +114,7 @@ public class MissionTests : GameTest, IDisposable
 		Assert.True(Near(Find("05").transform.position, plane.transform.position, 1.6f));
 		Assert.Equal("XVAL", MissionCreator.mission.aeroportoFinal);
 
-		EngineLoop.Reset();
+		Restart();
 		Assert.Null(Fly(0, 0, m => m.direction = "99"));
 		Assert.Empty(Errors());
 	}
@@ -243,7 +231,7 @@ public class MissionTests : GameTest, IDisposable
 		};
 		foreach (Action<GameObject> contact in contacts)
 		{
-			EngineLoop.Reset();
+			Restart();
 			GameObject plane = Fly(0, 0);
 			contact(plane);
 			Assert.True(EnginesOff(plane));

@@ -35,8 +35,7 @@ public class StartTests : GameTest
 		Assert.Contains("Unibill.balance.Gas = 10", first);
 
 		// a second run of the program over the same saved preferences grants nothing more
-		EngineLoop.Reset();
-		Unibiller.Reset();
+		Restart();
 		string second = Run(prefs, "wait 3\nprefs\n");
 		Assert.Contains("== scene MainMenu ==", second);
 		Assert.Contains("Unibill.balance.F.S. Points = 500", second);
