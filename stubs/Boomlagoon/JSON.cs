@@ -8,7 +8,7 @@ using System.Text.Json;
 
 namespace Boomlagoon.JSON
 {
-	public enum JSONValueType { String, Number, Object, Array, Boolean, Null }
+	public enum JSONValueType { String, Number, Object, Array, Null }
 
 	public class JSONValue
 	{
@@ -17,11 +17,9 @@ namespace Boomlagoon.JSON
 		public double Number { get; private set; }
 		public JSONObject Obj { get; private set; }
 		public JSONArray Array { get; private set; }
-		public bool Boolean { get; private set; }
 
 		public JSONValue(string value) { Type = value == null ? JSONValueType.Null : JSONValueType.String; Str = value; }
 		public JSONValue(double value) { Type = JSONValueType.Number; Number = value; }
-		public JSONValue(bool value) { Type = JSONValueType.Boolean; Boolean = value; }
 		public JSONValue(JSONObject value) { Type = JSONValueType.Object; Obj = value; }
 		public JSONValue(JSONArray value) { Type = JSONValueType.Array; Array = value; }
 		JSONValue() { Type = JSONValueType.Null; }
@@ -36,8 +34,6 @@ namespace Boomlagoon.JSON
 			{
 				case JsonValueKind.String: return new JSONValue(e.GetString());
 				case JsonValueKind.Number: return new JSONValue(e.GetDouble());
-				case JsonValueKind.True: return new JSONValue(true);
-				case JsonValueKind.False: return new JSONValue(false);
 				case JsonValueKind.Object:
 					JSONObject o = new JSONObject();
 					foreach (JsonProperty p in e.EnumerateObject()) o.Add(p.Name, From(p.Value));
@@ -56,7 +52,6 @@ namespace Boomlagoon.JSON
 			{
 				case JSONValueType.String: return JsonSerializer.Serialize(Str);
 				case JSONValueType.Number: return Number.ToString("R", CultureInfo.InvariantCulture);
-				case JSONValueType.Boolean: return Boolean ? "true" : "false";
 				case JSONValueType.Object: return Obj.ToString();
 				case JSONValueType.Array: return Array.ToString();
 				default: return "null";
@@ -64,7 +59,7 @@ namespace Boomlagoon.JSON
 		}
 	}
 
-	public class JSONObject : IEnumerable<KeyValuePair<string, JSONValue>>
+	public class JSONObject
 	{
 		readonly List<KeyValuePair<string, JSONValue>> values = new List<KeyValuePair<string, JSONValue>>();
 
@@ -78,8 +73,6 @@ namespace Boomlagoon.JSON
 		public string GetString(string key) { JSONValue v = GetValue(key); return v != null && v.Type == JSONValueType.String ? v.Str : null; }
 		public double GetNumber(string key) { JSONValue v = GetValue(key); return v != null && v.Type == JSONValueType.Number ? v.Number : double.NaN; }
 
-		public IEnumerator<KeyValuePair<string, JSONValue>> GetEnumerator() { return values.GetEnumerator(); }
-		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 		public override string ToString() { return "{" + string.Join(",", values.Select(p => JsonSerializer.Serialize(p.Key) + ":" + p.Value)) + "}"; }
 	}
 

@@ -3,17 +3,12 @@
 // (OnClick) to a method of a target object, as the scenes wire their buttons.
 using UnityEngine;
 
-public class UIWidget : MonoBehaviour
-{
-	public Color color = Color.white;
-}
-
-public class UILabel : UIWidget
+public class UILabel : MonoBehaviour
 {
 	public string text = string.Empty;
 }
 
-public class UISprite : UIWidget
+public class UISprite : MonoBehaviour
 {
 	public string spriteName = string.Empty;
 }
@@ -23,10 +18,7 @@ public class UIPanel : MonoBehaviour
 	public float alpha = 1f;
 }
 
-public class UIButton : MonoBehaviour
-{
-	public bool isEnabled = true;
-}
+public class UIButton : MonoBehaviour { }
 
 public class UIGrid : MonoBehaviour { }
 

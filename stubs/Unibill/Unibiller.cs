@@ -17,7 +17,6 @@ public class PurchasableItem
 	public string description { get; internal set; }
 	public string localizedPriceString { get; internal set; }
 	internal bool consumable;
-	public override string ToString() { return Id; }
 }
 
 public static class Unibiller

@@ -36,7 +36,7 @@ namespace UnityEngine
 		static AsyncOperation asyncOperation;
 
 		class InvokeEntry { public MonoBehaviour target; public string method; public double due; public float rate; public bool cancelled; }
-		internal class Routine { public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public object wait; public double until; public int frame; public bool finished; }
+		internal class Routine { public MonoBehaviour owner; public IEnumerator routine; public object wait; public int frame; public bool finished; }
 
 		// ---- what the start and the tests call ----
 
@@ -447,13 +447,8 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour target, string method)
 		{
 			foreach (InvokeEntry e in invokes)
-				if (e.target == (object)target && (method == null || e.method == method)) e.cancelled = true;
+				if (e.target == (object)target && e.method == method) e.cancelled = true;
 			invokes.RemoveAll(e => e.cancelled);
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return invokes.Exists(e => !e.cancelled && e.target == (object)target && e.method == method);
 		}
 
 		static void RunInvokes()
@@ -478,11 +473,10 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Routine r = new Routine { owner = owner, frame = Time.frameCount };
-			r.stack.Push(routine);
+			Routine r = new Routine { owner = owner, routine = routine, frame = Time.frameCount };
 			routines.Add(r);
 			Step(r);
-			return new Coroutine { routine = r };
+			return new Coroutine();
 		}
 
 		internal static void StopCoroutines(MonoBehaviour owner)
@@ -492,20 +486,12 @@ namespace UnityEngine
 
 		static void Step(Routine r)
 		{
-			while (!r.finished)
-			{
-				if (r.stack.Count == 0) { r.finished = true; return; }
-				IEnumerator top = r.stack.Peek();
-				bool moved;
-				try { moved = top.MoveNext(); }
-				catch (Exception e) { Debug.LogException(e); r.finished = true; return; }
-				if (!moved) { r.stack.Pop(); continue; }
-				if (top.Current is IEnumerator) { r.stack.Push((IEnumerator)top.Current); continue; }
-				r.wait = top.Current;
-				r.frame = Time.frameCount;
-				if (r.wait is WaitForSeconds) r.until = now + ((WaitForSeconds)r.wait).seconds;
-				return;
-			}
+			bool moved;
+			try { moved = r.routine.MoveNext(); }
+			catch (Exception e) { Debug.LogException(e); moved = false; }
+			r.finished = !moved;
+			r.wait = moved ? r.routine.Current : null;
+			r.frame = Time.frameCount;
 		}
 
 		static void RunRoutines()
@@ -514,20 +500,14 @@ namespace UnityEngine
 			{
 				if (r.finished || r.owner.destroyed || !r.owner.go.activeInHierarchy) { r.finished = true; continue; }
 				if (r.frame == Time.frameCount) continue;
-				object w = r.wait;
-				bool ready = w is WaitForSeconds ? now >= r.until
-					: w is AsyncOperation ? ((AsyncOperation)w).isDone
-					: w is Coroutine ? ((Coroutine)w).routine.finished
-					: true;
-				if (ready) Step(r);
+				if (!(r.wait is AsyncOperation) || ((AsyncOperation)r.wait).isDone) Step(r);
 			}
 			routines.RemoveAll(r => r.finished);
 		}
 	}
 
 	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction { internal EngineLoop.Routine routine; }
-	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+	public sealed class Coroutine : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }

@@ -84,7 +84,6 @@ namespace UnityEngine
 		public Transform transform { get { return transformComponent; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return tagName; } set { tagName = value; } }
-		public bool CompareTag(string t) { return tagName == t; }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy
 		{
@@ -215,12 +214,8 @@ namespace UnityEngine
 	{
 		public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 
 		/// <summary>Distance along the ray to this collider's surface, or -1 when missed.</summary>
 		internal virtual float Hit(Vector3 origin, Vector3 direction, out Vector3 normal) { normal = Vector3.up; return -1f; }

@@ -234,7 +234,6 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool enabled = true;
-		public bool emit = true;
 		public float minEnergy = 1f;
 		public float maxEnergy = 1f;
 		public Vector3 localVelocity;

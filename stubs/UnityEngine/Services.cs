@@ -19,7 +19,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, WP8Player, BB10Player,
+		IPhonePlayer, Android, LinuxPlayer, WP8Player, BB10Player,
 		BlackBerryPlayer = BB10Player
 	}
 
@@ -46,7 +46,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class SystemInfo
@@ -64,13 +63,12 @@ namespace UnityEngine
 	{
 		internal static readonly List<string> lines = new List<string>();
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		public static void LogException(Exception e) { Write("Error: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
 		static void Write(string line) { lines.Add(line); Console.WriteLine(line); }
 	}
 
-	/// <summary>Preferences kept in one file (tab-separated type, key, value), read on first use.</summary>
+	/// <summary>Preferences kept in one file (tab-separated type i or s, key, value), read on first use.</summary>
 	public static class PlayerPrefs
 	{
 		static string path = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "playerprefs.txt";
@@ -89,26 +87,23 @@ namespace UnityEngine
 					string[] p = line.Split('\t');
 					if (p.Length < 3) continue;
 					string v = p[2].Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\\", "\\");
-					values[p[1]] = p[0] == "i" ? int.Parse(v) : p[0] == "f" ? (object)float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : v;
+					values[p[1]] = p[0] == "i" ? (object)int.Parse(v) : v;
 				}
 			return values;
 		}
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return All().TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { object v; return All().TryGetValue(key, out v) && v is float ? (float)v : 0f; }
 		public static string GetString(string key) { object v; return All().TryGetValue(key, out v) && v is string ? (string)v : string.Empty; }
 		public static void SetInt(string key, int value) { All()[key] = value; }
-		public static void SetFloat(string key, float value) { All()[key] = value; }
 		public static void SetString(string key, string value) { All()[key] = value; }
-		public static bool HasKey(string key) { return All().ContainsKey(key); }
 
 		public static void Save()
 		{
 			string dir = Path.GetDirectoryName(Path.GetFullPath(path));
 			Directory.CreateDirectory(dir);
 			File.WriteAllLines(path, All().OrderBy(p => p.Key, StringComparer.Ordinal).Select(p =>
-				(p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t" + p.Key + "\t" +
+				(p.Value is int ? "i" : "s") + "\t" + p.Key + "\t" +
 				Convert.ToString(p.Value, System.Globalization.CultureInfo.InvariantCulture).Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n")));
 		}
 	}
@@ -144,7 +139,7 @@ namespace UnityEngine
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1 }; }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, G, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9 }
+	public enum KeyCode { Escape, G, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -152,7 +147,6 @@ namespace UnityEngine
 		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	/// <summary>Input read by the scripts; the start and the tests hold keys, set axes, move the mouse or one finger, and tilt.</summary>
@@ -180,20 +174,18 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return GetKey(Name(key)); }
 		public static bool GetKeyDown(string key) { return held.Contains(key) && !before.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(Name(key)); }
-		public static bool GetKeyUp(string key) { return !held.Contains(key) && before.Contains(key); }
 		public static float GetAxis(string axis) { float v; return axes.TryGetValue(axis, out v) ? v : 0f; }
 		public static bool GetMouseButton(int button) { return button == 0 && mouse; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouse && !mouseBefore; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !mouse && mouseBefore; }
 		public static Touch[] touches { get { return current; } }
-		public static int touchCount { get { return current.Length; } }
 
 		internal static void BeginFrame()
 		{
 			if (finger || fingerBefore)
 			{
 				TouchPhase phase = !fingerBefore ? TouchPhase.Began : !finger ? TouchPhase.Ended : fingerAt != fingerWas ? TouchPhase.Moved : TouchPhase.Stationary;
-				current = new[] { new Touch { fingerId = 0, position = fingerAt, phase = phase, tapCount = 1 } };
+				current = new[] { new Touch { fingerId = 0, position = fingerAt, phase = phase } };
 			}
 			else current = new Touch[0];
 		}

@@ -4,18 +4,17 @@
 // InputController, and the aircraft cameras switch on and off.
 using UnityEngine;
 
-/// <summary>Input of one control: a manual value in -1..1, or an input axis by name.</summary>
+/// <summary>Input of one control: a manual value in -1..1 once switched to manual input.</summary>
 public class InputController
 {
 	public enum InputSource { Axis, Manual }
 
-	public string AxisName = string.Empty;
 	InputSource source = InputSource.Axis;
 	float manual;
 
 	public void SetInputSource(InputSource inputSource) { source = inputSource; }
 	public void SetManualInputMinusOneToOne(float value) { manual = Mathf.Clamp(value, -1f, 1f); }
-	public float GetAxisInput() { return source == InputSource.Manual ? manual : AxisName.Length > 0 ? Input.GetAxis(AxisName) : 0f; }
+	public float GetAxisInput() { return source == InputSource.Manual ? manual : 0f; }
 }
 
 public class Aircraft : MonoBehaviour

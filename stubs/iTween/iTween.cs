@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeOutExpo, easeInOutSine }
+	public enum EaseType { linear, easeOutExpo }
 
 	public static Hashtable Hash(params object[] args)
 	{
@@ -55,9 +55,7 @@ public class iTween : MonoBehaviour
 		if (!running) return;
 		elapsed += Time.deltaTime;
 		float t = duration <= 0 ? 1f : Mathf.Clamp01(elapsed / duration);
-		float k = ease == EaseType.linear ? t
-			: ease == EaseType.easeOutExpo ? (t >= 1f ? 1f : 1f - (float)System.Math.Pow(2, -10 * t))
-			: -0.5f * (Mathf.Cos(Mathf.PI * t) - 1f);
+		float k = ease == EaseType.linear || t >= 1f ? t : 1f - (float)System.Math.Pow(2, -10 * t);
 		Vector3 p = from + (to - from) * k;
 		if (isLocal) transform.localPosition = p; else transform.position = p;
 		if (t < 1f) return;
