@@ -18,14 +18,6 @@ namespace Example
 		static Transform Needle(string name, Transform parent) { return Scenes.Make(name, parent, Vector3.zero).transform; }
 		static UILabel Label(string name, Transform parent) { return Scenes.Make(name, parent, Vector3.zero, typeof(UILabel)).GetComponent<UILabel>(); }
 
-		static GameObject Button(string name, Transform parent, GameObject target, string function)
-		{
-			GameObject go = Scenes.Make(name, parent, Vector3.zero, typeof(UIButtonMessage));
-			go.GetComponent<UIButtonMessage>().target = target;
-			go.GetComponent<UIButtonMessage>().functionName = function;
-			return go;
-		}
-
 		static partial void BuildCockpit(GameObject world)
 		{
 			Transform hud = GameObject.Find("HUD").transform;
@@ -71,8 +63,8 @@ namespace Example
 			holder.instrument = panel;
 			holder.gpsFrame = frame;
 			holder.myScale = new Vector3(0.5f, 0.5f, 0.5f);
-			Button("InstrumentsIn", hud, holder.gameObject, "PositionInstruments");
-			Button("InstrumentsOut", hud, holder.gameObject, "RestoreInstruments");
+			Scenes.Button("InstrumentsIn", hud, holder.gameObject, "PositionInstruments");
+			Scenes.Button("InstrumentsOut", hud, holder.gameObject, "RestoreInstruments");
 
 			Transform minimap = GameObject.Find("Minimap").transform;
 			Minimap map = Scenes.Make("Map", minimap, Vector3.zero, typeof(Minimap)).GetComponent<Minimap>();
@@ -89,7 +81,7 @@ namespace Example
 			foreach (float increment in new[] { 0.5f, -0.5f })
 			{
 				// init takes the map's ratio before each step; the step keeps it, so every press may start there
-				ZoomButtons zoom = Button(increment > 0 ? "MinimapZoomIn" : "MinimapZoomOut", minimap, null, "init").AddComponent<ZoomButtons>();
+				ZoomButtons zoom = Scenes.Button(increment > 0 ? "MinimapZoomIn" : "MinimapZoomOut", minimap, null, "init").AddComponent<ZoomButtons>();
 				zoom.terrain = map.terrain;
 				zoom.increment = increment;
 				zoom.waypoint = map.waypointPin.GetComponent<KeepScale>();

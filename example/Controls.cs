@@ -16,16 +16,6 @@ namespace Example
 			return t;
 		}
 
-		/// <summary>A button: an object whose tap (OnClick) calls the function on the target (itself when null).</summary>
-		static GameObject Button(string name, Transform parent, GameObject target, string function, params System.Type[] scripts)
-		{
-			GameObject go = Scenes.Make(name, parent, Vector3.zero, scripts);
-			UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-			message.target = target;
-			message.functionName = function;
-			return go;
-		}
-
 		static UISlider Slider(string name, Transform parent, float value, GameObject receiver, params System.Type[] scripts)
 		{
 			UISlider slider = Scenes.Make(name, parent, Vector3.zero, typeof(UISlider)).GetComponent<UISlider>();
@@ -82,10 +72,10 @@ namespace Example
 			throttleSliders.areaTwoEngines = Slider("ThrottleSlider2", throttleSliders.transform, 0, throttleSliders.gameObject).gameObject;
 			throttleSliders.areaFourEngines = Slider("ThrottleSlider4", throttleSliders.transform, 0, throttleSliders.gameObject).gameObject;
 			Slider("RudderSlider", panel.transform, 0.5f, null, typeof(RudderController));
-			Button("GearButton", panel.transform, null, "clicked", typeof(GearController)).GetComponent<GearController>().sliderGear = Slider("GearSlider", panel.transform, 0.85f, null);
-			Button("CameraButton", panel.transform, null, "clicked", typeof(ChangeCameraController));
+			Scenes.Button("GearButton", panel.transform, null, "clicked", typeof(GearController)).GetComponent<GearController>().sliderGear = Slider("GearSlider", panel.transform, 0.85f, null);
+			Scenes.Button("CameraButton", panel.transform, null, "clicked", typeof(ChangeCameraController));
 
-			PauseController pause = Button("PauseButton", panel.transform, null, "enablePause", typeof(PauseController), typeof(DeviceBackButton)).GetComponent<PauseController>();
+			PauseController pause = Scenes.Button("PauseButton", panel.transform, null, "enablePause", typeof(PauseController), typeof(DeviceBackButton)).GetComponent<PauseController>();
 			DeviceBackButton back = pause.GetComponent<DeviceBackButton>();
 			back.action = DeviceBackButton.Action.custom;
 			back.targetObject = pause.gameObject;
@@ -94,14 +84,14 @@ namespace Example
 			pause.mancheBkg = manche.joypadArea;
 			pause.mancheLever = manche.joypadDirectional;
 			pause.pauseMenu = Scenes.Make("PauseMenu", controls, Vector3.zero);
-			Button("ResumeButton", pause.pauseMenu.transform, pause.gameObject, "resumeGame");
-			GameObject control = Button("ControlButton", pause.pauseMenu.transform, pause.gameObject, "changeControl");
+			Scenes.Button("ResumeButton", pause.pauseMenu.transform, pause.gameObject, "resumeGame");
+			GameObject control = Scenes.Button("ControlButton", pause.pauseMenu.transform, pause.gameObject, "changeControl");
 			pause.lblChangeControl = Scenes.Make("ControlLabel", control.transform, Vector3.zero, typeof(UILabel)).GetComponent<UILabel>();
-			pause.calibrate = Button("CalibrateButton", pause.pauseMenu.transform, pause.gameObject, "recalibrate");
-			Button("ExitButton", pause.pauseMenu.transform, pause.gameObject, "exit");
+			pause.calibrate = Scenes.Button("CalibrateButton", pause.pauseMenu.transform, pause.gameObject, "recalibrate");
+			Scenes.Button("ExitButton", pause.pauseMenu.transform, pause.gameObject, "exit");
 			pause.pauseMenu.SetActive(false);
 			pause.calibratePanel = Scenes.Make("CalibrationPanel", controls, Vector3.zero, typeof(CalibrationManager));
-			Button("LevelButton", pause.calibratePanel.transform, pause.calibratePanel, "calibrate");
+			Scenes.Button("LevelButton", pause.calibratePanel.transform, pause.calibratePanel, "calibrate");
 			pause.calibratePanel.SetActive(false);
 		}
 	}

@@ -13,17 +13,6 @@ namespace Example
 			return Scenes.Make(name, parent, Vector3.zero, typeof(T)).GetComponent<T>();
 		}
 
-		/// <summary>A button that forwards its tap to target's function.</summary>
-		static GameObject Button(string name, Transform parent, GameObject target, string function, params Type[] scripts)
-		{
-			GameObject go = Scenes.Make(name, parent, Vector3.zero, scripts);
-			go.AddComponent<UIButton>();
-			UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-			message.target = target;
-			message.functionName = function;
-			return go;
-		}
-
 		/// <summary>A hidden marker sprite that SelectButton or LockedButton shows.</summary>
 		static GameObject Marker(string name, Transform parent)
 		{
@@ -88,7 +77,7 @@ namespace Example
 			c.horizontalButtonsParent = c.scrollViewHorizontal.transform;
 			for (int i = 1; i <= World.Aircraft.Length; i++)
 			{
-				Transform b = Button("Aircraft " + i.ToString("00"), c.horizontalButtonsParent, menu, "onButtonHorizontal" + i.ToString("00") + "Clicked", typeof(SelectButton)).transform;
+				Transform b = Scenes.Button("Aircraft " + i.ToString("00"), c.horizontalButtonsParent, menu, "onButtonHorizontal" + i.ToString("00") + "Clicked", typeof(SelectButton)).transform;
 				Widget<UISprite>("Background", b);
 				Widget<UILabel>("LabelAircraft", b);
 				Widget<UISprite>("FreeLabel", b).spriteName = "Free";
@@ -97,29 +86,29 @@ namespace Example
 			c.verticalButtonsParent = Scenes.Make("MissionList", panel, Vector3.zero).transform;
 			for (int i = 1; i <= 10; i++)
 			{
-				Transform b = Button("Mission " + i.ToString("00"), c.verticalButtonsParent, menu, "onButtonMission" + i.ToString("00") + "Clicked", typeof(SelectButton), typeof(LockedButton)).transform;
+				Transform b = Scenes.Button("Mission " + i.ToString("00"), c.verticalButtonsParent, menu, "onButtonMission" + i.ToString("00") + "Clicked", typeof(SelectButton), typeof(LockedButton)).transform;
 				Widget<UISprite>("Background", b);
 				Widget<UILabel>("LabelDescription", b);
 				Widget<UILabel>("LabelReward", b);
 				b.GetComponent<SelectButton>().selectionIndicator = Marker("Selected", b);
 				b.GetComponent<LockedButton>().lockedBackground = Marker("Locked", b);
 			}
-			c.buttonBuyAircraft = Button("BuyAircraft", panel, menu, "onBuyAircraftClicked");
+			c.buttonBuyAircraft = Scenes.Button("BuyAircraft", panel, menu, "onBuyAircraftClicked");
 			Widget<UILabel>("LabelPrice", c.buttonBuyAircraft.transform);
 			c.pivotPositionButtonBuyAircraft = Scenes.Make("PivotBuyAircraft", panel, new Vector3(300, -200, 0)).transform;
-			c.buttonButtonRemoveADs = Button("RemoveAds", panel, menu, "onButtonRemoveAdsClicked");
+			c.buttonButtonRemoveADs = Scenes.Button("RemoveAds", panel, menu, "onButtonRemoveAdsClicked");
 			Widget<UILabel>("LabelPrice", c.buttonButtonRemoveADs.transform).text = "No Ads";
 			c.pivotPositionButtonRemoveADs = Scenes.Make("PivotRemoveAds", panel, new Vector3(300, -260, 0)).transform;
-			c.buttonToFullScreen = Button("FullScreen", panel, menu, "onButtonToFullScreenClicked");
-			c.buttonToWindowMode = Button("WindowMode", panel, menu, "onButtonToWindowModeClicked");
+			c.buttonToFullScreen = Scenes.Button("FullScreen", panel, menu, "onButtonToFullScreenClicked");
+			c.buttonToWindowMode = Scenes.Button("WindowMode", panel, menu, "onButtonToWindowModeClicked");
 			c.buttonToWindowMode.SetActive(false);
-			Button("MoreMoney", panel, menu, "onButtonMoreMoneyClicked");
+			Scenes.Button("MoreMoney", panel, menu, "onButtonMoreMoneyClicked");
 			// The banner steps through its pages by tapping them; a page's tap only turns the banner.
 			BuyPackBanner banner = Scenes.Make("BuyPackBanner", panel, Vector3.zero, typeof(BuyPackBanner)).GetComponent<BuyPackBanner>();
 			c.buyPackParent = banner.transform;
 			string[] packs = { "Small", "Comercial", "Cargo", "Army" };
 			banner.listOfButtons = new GameObject[packs.Length];
-			for (int i = 0; i < packs.Length; i++) banner.listOfButtons[i] = Button("Banner " + packs[i], banner.transform, null, null);
+			for (int i = 0; i < packs.Length; i++) banner.listOfButtons[i] = Scenes.Button("Banner " + packs[i], banner.transform, null, null);
 
 			// The locked mission's pop-up: the aircraft and its pack, bought in the store or with money.
 			PopUpBuyPackController pack = menu.GetComponent<PopUpBuyPackController>();
@@ -135,19 +124,19 @@ namespace Example
 			pack.packComercial = Marker("PackComercial", popUp);
 			pack.packCargo = Marker("PackCargo", popUp);
 			pack.packJet = Marker("PackJet", popUp);
-			Button("BuyPack", popUp, menu, "onPopUpBuyAircraftPackClicked");
-			Button("BuyAircraftInStore", popUp, menu, "onBuyAircraftClicked");
-			Button("BuyAircraftWithMoney", popUp, menu, "onPopUpBuyAircraftClicked");
-			Button("ClosePopUp", popUp, menu, "onButtonClosePopUpClicked");
+			Scenes.Button("BuyPack", popUp, menu, "onPopUpBuyAircraftPackClicked");
+			Scenes.Button("BuyAircraftInStore", popUp, menu, "onBuyAircraftClicked");
+			Scenes.Button("BuyAircraftWithMoney", popUp, menu, "onPopUpBuyAircraftClicked");
+			Scenes.Button("ClosePopUp", popUp, menu, "onButtonClosePopUpClicked");
 			pack.popUpBuyAircraft.SetActive(false);
 
 			// More money: the store's money packs and gas.
 			PopUpBuyMoreMoneyController money = menu.GetComponent<PopUpBuyMoreMoneyController>();
 			money.popUpBuyMoreMoney = Scenes.Make("PopUpBuyMoreMoney", null, Vector3.zero, typeof(MoneyPurchase));
 			foreach (string item in new[] { "5000", "12000", "25000", "65000", "140000", "Gas" })
-				Button("Buy " + item, money.popUpBuyMoreMoney.transform, money.popUpBuyMoreMoney, "onButton" + item + "Clicked");
+				Scenes.Button("Buy " + item, money.popUpBuyMoreMoney.transform, money.popUpBuyMoreMoney, "onButton" + item + "Clicked");
 			money.popUpBuyMoreMoney.SetActive(false);
-			money.buttonClose = Button("CloseMoreMoney", null, menu, "showMainPanel");
+			money.buttonClose = Scenes.Button("CloseMoreMoney", null, menu, "showMainPanel");
 			money.buttonClose.SetActive(false);
 		}
 
@@ -161,11 +150,11 @@ namespace Example
 			string[,] shop = { { "RemoveAds", "onButtonRemoveAdsClicked" }, { "Restore", "onButtonRestoreClicked" }, { "Pack Small", "onBuyPack01Clicked" },
 				{ "Pack Comercial", "onBuyPack02Clicked" }, { "Pack Cargo", "onBuyPack03Clicked" }, { "Pack Army", "onBuyPack04Clicked" } };
 			for (int i = 0; i < shop.GetLength(0); i++)
-				Widget<UISprite>(MainMenuController.OWN_AIRCRAFT, Button(shop[i, 0], grid, menu, shop[i, 1], typeof(UISprite)).transform).enabled = false;
+				Widget<UISprite>(MainMenuController.OWN_AIRCRAFT, Scenes.Button(shop[i, 0], grid, menu, shop[i, 1], typeof(UISprite)).transform).enabled = false;
 			c.buttonButtonRemoveADs = grid.GetChild(0).GetComponent<UIButton>();
 			for (int i = 1; i <= World.Aircraft.Length; i++)
 			{
-				Transform b = Button("Aircraft " + i.ToString("00"), grid, menu, "onScrollButton" + i.ToString("00") + "Clicked", typeof(UISprite)).transform;
+				Transform b = Scenes.Button("Aircraft " + i.ToString("00"), grid, menu, "onScrollButton" + i.ToString("00") + "Clicked", typeof(UISprite)).transform;
 				Widget<UISprite>(MainMenuController.OWN_AIRCRAFT, b).enabled = false;
 				Widget<UISprite>(MainMenuController.SELECTION, b).enabled = false;
 			}
@@ -186,13 +175,13 @@ namespace Example
 			c.spriteLockedMission.spriteName = "locked";
 			c.spriteMissionCompleted = Widget<UISprite>("MissionCompleted", mission);
 			c.spriteMissionCompleted.spriteName = "completed";
-			c.buttonChangeWeather = Button("Weather", mission, menu, "onButtonChangeWeatherClicked", typeof(UISprite)).GetComponent<UIButton>();
-			c.buttonPreviousMission = Button("PreviousMission", mission, menu, "onButtonPreviousClicked").GetComponent<UIButton>();
-			c.buttonNextMission = Button("NextMission", mission, menu, "onButtonNextClicked").GetComponent<UIButton>();
-			c.buttonFlyNow = Button("FlyNow", mission, menu, "onButtonFlyNowClicked").GetComponent<UIButton>();
-			c.buttonBuyNow = Button("BuyNow", mission, menu, "onButtonBuyNowClicked").GetComponent<UIButton>();
+			c.buttonChangeWeather = Scenes.Button("Weather", mission, menu, "onButtonChangeWeatherClicked", typeof(UISprite)).GetComponent<UIButton>();
+			c.buttonPreviousMission = Scenes.Button("PreviousMission", mission, menu, "onButtonPreviousClicked").GetComponent<UIButton>();
+			c.buttonNextMission = Scenes.Button("NextMission", mission, menu, "onButtonNextClicked").GetComponent<UIButton>();
+			c.buttonFlyNow = Scenes.Button("FlyNow", mission, menu, "onButtonFlyNowClicked").GetComponent<UIButton>();
+			c.buttonBuyNow = Scenes.Button("BuyNow", mission, menu, "onButtonBuyNowClicked").GetComponent<UIButton>();
 			Widget<UILabel>(MainMenuController.LABEL_PRICE, c.buttonBuyNow.transform);
-			Button("MoreGas", null, menu, "onButtonMoreGasClicked");
+			Scenes.Button("MoreGas", null, menu, "onButtonMoreGasClicked");
 		}
 	}
 }

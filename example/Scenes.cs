@@ -33,6 +33,17 @@ namespace Example
 			return go;
 		}
 
+		/// <summary>An NGUI button: its tap (OnClick) calls function on target (itself when null).</summary>
+		public static GameObject Button(string name, Transform parent, GameObject target, string function, params Type[] scripts)
+		{
+			GameObject go = Make(name, parent, Vector3.zero, scripts);
+			go.AddComponent<UIButton>();
+			UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+			message.target = target;
+			message.functionName = function;
+			return go;
+		}
+
 		public static Material Blank(string name) { return new Material(Shader.Find("Diffuse")) { name = name }; }
 
 		public static Camera MainCamera(Transform parent, Vector3 at)
