@@ -15,8 +15,6 @@ public class CockpitTests : GameTest
 	static GameObject Fly()
 	{
 		MissionGenerator.setCurrentMission(null);
-		NewApproachingVector.GPSPointsReady = false;
-		Array.Clear(NewApproachingVector.lstPositions, 0, NewApproachingVector.lstPositions.Length);
 		EngineLoop.LoadLevel("CenaBoeing");
 		EngineLoop.Run(0.3f);
 		return GameObject.FindGameObjectWithTag("Player");

@@ -16,7 +16,7 @@ public class ControlsTests : GameTest
 	static void Fly(int plane, bool phone = false)
 	{
 		StartToMenu();
-		MissionGenerator.setCurrentMission((Mission)((MissionPlane)MissionGenerator.loadMissionFile()[plane]).missions[0]);
+		MissionGenerator.setCurrentMission(MissionOf(plane, 0));
 		if (phone) Application.platform = RuntimePlatform.Android;
 		EngineLoop.LoadLevel("CenaBoeing");
 		EngineLoop.Run(0.5f);
@@ -28,7 +28,6 @@ public class ControlsTests : GameTest
 	static void Touch(float x, float y) { Input.SetTouch(true, new Vector2(x, y)); EngineLoop.Frame(); }
 	static void Release() { Input.SetTouch(false, Vector2.zero); EngineLoop.Frame(); }
 	static void Mouse(bool down, float x, float y) { Input.mousePosition = new Vector3(x, y, 0); Input.SetMouseButton(down); EngineLoop.Frame(); }
-	static void Click(string name) { GameObject.Find(name).SendMessage("OnClick"); EngineLoop.Frame(); }
 	static void Key(string key) { Input.SetKey(key, true); EngineLoop.Frame(); Input.SetKey(key, false); }
 
 	[Fact]

@@ -12,7 +12,7 @@ public class EffectsTests : GameTest
 	{
 		StartToMenu();
 		PlayerPrefs.SetInt(MissionCreator.WEATHER, weather);
-		MissionGenerator.setCurrentMission((Mission)((MissionPlane)MissionGenerator.loadMissionFile()[plane]).missions[mission]);
+		MissionGenerator.setCurrentMission(MissionOf(plane, mission));
 		EngineLoop.LoadLevel("CenaBoeing");
 		EngineLoop.Frame();
 		return GameObject.FindGameObjectWithTag("Player");

@@ -52,6 +52,18 @@ public abstract class GameTest : IDisposable
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
+	/// <summary>Mission n of the plane (in the mission file's order).</summary>
+	protected static Mission MissionOf(int plane, int n) { return (Mission)((MissionPlane)MissionGenerator.loadMissionFile()[plane]).missions[n]; }
+
+	/// <summary>Taps the active button object, as NGUI sends it, and runs a frame.</summary>
+	protected static void Click(string name)
+	{
+		GameObject button = GameObject.Find(name);
+		Assert.True(button != null, "no active " + name);
+		button.SendMessage("OnClick");
+		EngineLoop.Frame();
+	}
+
 	protected static GameObject Find(string name) { return EngineLoop.FindAny(name); }
 
 	protected static string[] Errors() { return Debug.lines.Where(l => l.StartsWith("Error")).ToArray(); }

@@ -21,14 +21,6 @@ public class MenuTests : GameTest
 	static string[] Bought() { return Lines("Store: purchase of ").Select(l => l.Split(' ')[3]).ToArray(); }
 	static bool Owns(string prefab) { return PlayerPrefs.GetInt("OWN" + prefab) == 1; }
 
-	static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.True(button != null, "no active " + name);
-		button.SendMessage("OnClick");
-		EngineLoop.Frame();
-	}
-
 	static void GridMenu()
 	{
 		Example.Scenes.Register(true);

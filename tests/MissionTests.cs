@@ -11,7 +11,6 @@ using Xunit;
 public class MissionTests : GameTest
 {
 	static ArrayList Planes() { return MissionGenerator.loadMissionFile(); }
-	static Mission M(int plane, int n) { return (Mission)((MissionPlane)Planes()[plane]).missions[n]; }
 	static int Count(string name) { return UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == name); }
 	static bool Near(Vector3 a, Vector3 b, float d = 0.01f) { return Vector3.Distance(a, b) < d; }
 
@@ -22,8 +21,8 @@ public class MissionTests : GameTest
 		if (plane >= 0)
 		{
 			PlayerPrefs.SetInt(MainMenuController.CURRENT_MISSION, n);
-			MissionGenerator.setCurrentMission(M(plane, n));
-			if (change != null) change(M(plane, n));
+			MissionGenerator.setCurrentMission(MissionOf(plane, n));
+			if (change != null) change(MissionOf(plane, n));
 		}
 		EngineLoop.Frame();
 		Aircraft aircraft = UnityEngine.Object.FindObjectOfType<Aircraft>();
@@ -306,8 +305,8 @@ public class MissionTests : GameTest
 		Assert.Contains("TESTE DA CRIACAO DE MISSOES FOI UM SUCESSO", Debug.lines);
 
 		Debug.lines.Clear();
-		M(1, 2).direction = "99";
-		M(3, 0).direction = "98";
+		MissionOf(1, 2).direction = "99";
+		MissionOf(3, 0).direction = "98";
 		generator.testAllMissionLoads();
 		Assert.Equal("EXISTE UM ERRO CRIANDO A MISSAO Beech Musketeer Mission: XNOR runway 99 to XVAL", Debug.lines.Last());
 		Assert.DoesNotContain(Debug.lines, l => l.Contains("SUCESSO") || l.Contains("Direction: 98"));
