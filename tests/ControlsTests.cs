@@ -27,7 +27,6 @@ public class ControlsTests : GameTest
 	static Camera Camera(string name) { return Find(name).GetComponent<Camera>(); }
 	static void Touch(float x, float y) { Input.SetTouch(true, new Vector2(x, y)); EngineLoop.Frame(); }
 	static void Release() { Input.SetTouch(false, Vector2.zero); EngineLoop.Frame(); }
-	static void Mouse(bool down, float x, float y) { Input.mousePosition = new Vector3(x, y, 0); Input.SetMouseButton(down); EngineLoop.Frame(); }
 	static void Key(string key) { Input.SetKey(key, true); EngineLoop.Frame(); Input.SetKey(key, false); }
 
 	[Fact]

@@ -64,6 +64,9 @@ public abstract class GameTest : IDisposable
 		EngineLoop.Frame();
 	}
 
+	/// <summary>The mouse at screen pixels x, y, its button down or up, for one frame.</summary>
+	protected static void Mouse(bool down, float x, float y) { Input.mousePosition = new Vector3(x, y, 0); Input.SetMouseButton(down); EngineLoop.Frame(); }
+
 	protected static GameObject Find(string name) { return EngineLoop.FindAny(name); }
 
 	protected static string[] Errors() { return Debug.lines.Where(l => l.StartsWith("Error")).ToArray(); }

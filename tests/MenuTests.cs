@@ -35,13 +35,6 @@ public class MenuTests : GameTest
 		EngineLoop.Run(0.5f);
 	}
 
-	static void Drag(float x, float y)
-	{
-		Input.mousePosition = new Vector3(x, y, 0);
-		Input.SetMouseButton(true);
-		EngineLoop.Frame();
-	}
-
 	// ---- jobs ----
 
 	[Fact]
@@ -94,8 +87,8 @@ public class MenuTests : GameTest
 		// a drag over the rotation area orbits the shown aircraft's camera and lifts it
 		Transform camera = GameObject.Find("Aircraft Camera").transform;
 		float yaw = camera.parent.eulerAngles.y, height = camera.localPosition.y;
-		Drag(960, 540);
-		Drag(760, 340);
+		Mouse(true, 960, 540);
+		Mouse(true, 760, 340);
 		Input.SetMouseButton(false);
 		EngineLoop.Run(0.5f);
 		Assert.InRange(camera.parent.eulerAngles.y - yaw, 20, 180);
