@@ -14,7 +14,6 @@ public class CockpitTests : GameTest
 
 	static GameObject Fly()
 	{
-		MissionGenerator.setCurrentMission(null);
 		EngineLoop.LoadLevel("CenaBoeing");
 		EngineLoop.Run(0.3f);
 		return GameObject.FindGameObjectWithTag("Player");
