@@ -14,10 +14,14 @@ namespace Example
 	{
 		public static Vector3 TerrainPivot(int x, int z) { return new Vector3(-40000 + x * 40000, 0, -8000 + z * 30000); }
 
+		/// <summary>The inspector's generateMissionFile on the flight's MissionGenerator (the start's --generate-missions).</summary>
+		public static bool generateMissions;
+
 		public static void Build()
 		{
 			GameObject world = Scenes.Make("World", null, Vector3.zero, typeof(MissionCreator), typeof(MissionGenerator), typeof(LoadingManager));
 			world.GetComponent<MissionGenerator>().missionJSON = (TextAsset)Resources.Load("missions");
+			world.GetComponent<MissionGenerator>().generateMissionFile = generateMissions;
 			MissionCreator creator = world.GetComponent<MissionCreator>();
 			creator.MethereologyStatus = MissionCreator.Methereology.notset;
 			GameObject hud = Scenes.Make("HUD", null, Vector3.zero);

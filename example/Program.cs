@@ -14,6 +14,7 @@ namespace Example
 		{
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			bool grid = args.Contains("--grid-menu");
+			Flight.generateMissions = args.Contains("--generate-missions");
 			int prefs = Array.IndexOf(args, "--prefs");
 			if (prefs >= 0 && prefs + 1 < args.Length) PlayerPrefs.file = args[prefs + 1];
 			Scenes.Register(grid);

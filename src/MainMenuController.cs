@@ -223,7 +223,7 @@ public class MainMenuController : MonoBehaviour
 		labelMissionCount.text = (currentMissionIndex+1)+" of 20";
 		
 		// Prepar to fly - update some properties
-		PlayerPrefs.SetInt(MissionCreator.WEATHER, 0);
+		PlayerPrefs.SetInt(MissionCreator.WEATHER, PlayerPrefs.GetInt(MissionCreator.WEATHER+currentMissionPlane.prefabName + currentMissionIndex));
 		
 		// currentMissionIndex must already lie within this aircraft's mission list, or this
 		// cast-and-index throws.

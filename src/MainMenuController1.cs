@@ -404,6 +404,7 @@ public class MainMenuController1 : MonoBehaviour {
 
 	private void loadMission () {
 		debitGas(int.Parse(MissionGenerator.getCurrentMission().fuel));
+		PlayerPrefs.SetInt(MainMenuController.CURRENT_MISSION, listOfMissionIndex[missionIndex]);
 		// The loading scene reads this key to decide which scene to open next.
 		PlayerPrefs.SetString("TO_LOAD","CenaBoeing");
 		PlayerPrefs.Save();

@@ -283,7 +283,7 @@ public class MissionGenerator : MonoBehaviour {
 					orderedCount++;
 				}
 			}
-			missionJSON = new TextAsset(fullArray.ToString());
+			Debug.Log(fullArray.ToString());
 		}
 	}
 	/// <summary>

@@ -13,7 +13,7 @@ public class PlaneTween : MonoBehaviour {
 	public void Animate () {
 		airplane.transform.position = startPoint.position;
 		airplane.transform.rotation = endPoint.rotation;
-		iTween.MoveTo(airplane, iTween.Hash("x", endPoint.position.x, "y", endPoint.position.y, "time", time, "easetype", iTween.EaseType.easeOutExpo));
+		iTween.MoveTo(airplane, iTween.Hash("x", endPoint.position.x, "y", endPoint.position.y, "z", endPoint.position.z, "time", time, "easetype", iTween.EaseType.easeOutExpo));
 	}
 
 	public void StopAllAnimations () {

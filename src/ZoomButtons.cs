@@ -17,13 +17,12 @@ public class ZoomButtons : MonoBehaviour {
 	}
 
 	public void onBegan() {
-		// Zooming out stops once x would be 1.0 or less; zooming in stops once x minus the
-		// increment reaches 6.
+		// Zooming out stops once x would be 1.0 or less; zooming in stops once x would be 6 or more.
 		if(terrain.transform.localScale.x + increment <= 1.0f && increment < 0) {
 			return;
 		}
 		
-		if(terrain.transform.localScale.x - increment >= 6.0f && increment > 0) {
+		if(terrain.transform.localScale.x + increment >= 6.0f && increment > 0) {
 			return;
 		}
 		

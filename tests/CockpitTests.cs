@@ -164,7 +164,7 @@ public class CockpitTests : GameTest
 	{
 		Fly();
 		Transform terrain = Find("MinimapTerrain").transform, waypoint = Find("MinimapWaypoint").transform;
-		// steps of 0.5 from 2.4: in stops once x less a step reaches 6, out once x plus a step is 1 or less
+		// steps of 0.5 from 2.4: in stops once x plus a step reaches 6, out once x less a step is 1 or less
 		foreach (string button in new[] { "MinimapZoomIn", "MinimapZoomOut" })
 		{
 			for (int i = 0; i < 12; i++)
@@ -173,7 +173,7 @@ public class CockpitTests : GameTest
 				Assert.Equal(2.4f, terrain.localScale.x / terrain.localScale.y, 3);
 				Assert.Equal(new Vector2(0.1f, 0.1f), new Vector2((float)Math.Round(waypoint.lossyScale.x, 3), (float)Math.Round(waypoint.lossyScale.y, 3)));
 			}
-			Assert.Equal(button == "MinimapZoomIn" ? 6.9f : 1.4f, terrain.localScale.x, 3);
+			Assert.Equal(button == "MinimapZoomIn" ? 5.9f : 1.4f, terrain.localScale.x, 3);
 		}
 	}
 

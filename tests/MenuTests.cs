@@ -115,6 +115,7 @@ public class MenuTests : GameTest
 		Click("Mission 02");
 		EngineLoop.Run(0.2f);
 		Assert.Equal("CenaBoeing", Application.loadedLevelName);
+		Assert.Equal(1, PlayerPrefs.GetInt(MainMenuController.CURRENT_MISSION));
 		Assert.Equal(0, Money);
 		Assert.Equal(0, Gas);
 	}
@@ -219,7 +220,7 @@ public class MenuTests : GameTest
 		Assert.False(Find("FlyNow").activeSelf);
 		EngineLoop.Run(2);
 		Vector3 at = tween.airplane.transform.position, end = tween.endPoint.position;
-		Assert.Equal(new Vector3(end.x, end.y, tween.startPoint.position.z), at);
+		Assert.Equal(end, at);
 		Assert.Empty(Errors());
 	}
 
@@ -249,6 +250,8 @@ public class MenuTests : GameTest
 		Assert.Equal("CenaBoeing", Application.loadedLevelName);
 		Assert.Equal(8, Gas);
 		Assert.Equal(0, PlayerPrefs.GetInt(MainMenuController.CURRENT_MISSION));
+		Assert.True(Find("SomeClouds").activeSelf);
+		Assert.False(Find("ClearSky").activeSelf);
 	}
 
 	[Fact]

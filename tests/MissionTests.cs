@@ -65,6 +65,7 @@ public class MissionTests : GameTest
 		MissionGenerator generator = Find("World").GetComponent<MissionGenerator>();
 		generator.generateMissionFile = true;
 		EngineLoop.Frame();
+		generator.missionJSON = new TextAsset(Debug.lines.Last(l => l.StartsWith("[[")));
 		ForgetMissionFile();
 		ArrayList planes = Planes();
 		Assert.Equal(Example.World.Aircraft.Select(a => a.prefab), planes.Cast<MissionPlane>().Select(p => p.prefabName));

@@ -111,7 +111,7 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly string content;
-		public TextAsset(string text) { content = text; }
+		internal TextAsset(string text) { content = text; }
 		public string text { get { return content; } }
 	}
 
