@@ -81,8 +81,8 @@ namespace Example
 				GameObject prop = Scenes.Make("Propeller", model.transform, new Vector3(0, 0, 4), typeof(MeshRenderer), typeof(RotateSimple), typeof(PropelerController));
 				prop.GetComponent<RotateSimple>().enabled = false;
 				PropelerController pc = prop.GetComponent<PropelerController>();
-				pc.propeler = Scenes.Blank("Propeller");
-				pc.propelerFast = Scenes.Blank("PropellerFast");
+				prop.GetComponent<MeshRenderer>().sharedMaterial = pc.propeler = Scenes.Blank("Propeller");
+				Scenes.Make("PropellerFast", prop.transform, Vector3.zero, typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterial = pc.propelerFast = Scenes.Blank("PropellerFast");
 			}
 			for (int e = 0; e < s.engines; e++)
 			{

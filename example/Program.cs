@@ -56,8 +56,9 @@ namespace Example
 			string[] p = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			string rest = line.Substring(p[0].Length).Trim();
 			// place, speed, turn and collide end in three numbers after a name that may hold spaces
-			string name = p.Length > 3 ? string.Join(" ", p.Skip(1).Take(p.Length - 4)) : rest;
-			Vector3 v = p.Length > 3 ? new Vector3(F(p[p.Length - 3]), F(p[p.Length - 2]), F(p[p.Length - 1])) : Vector3.zero;
+			bool numbers = p.Length > 3 && new[] { "place", "speed", "turn", "collide" }.Contains(p[0]);
+			string name = numbers ? string.Join(" ", p.Skip(1).Take(p.Length - 4)) : rest;
+			Vector3 v = numbers ? new Vector3(F(p[p.Length - 3]), F(p[p.Length - 2]), F(p[p.Length - 1])) : Vector3.zero;
 			switch (p[0])
 			{
 				case "wait": EngineLoop.Run(F(p[1])); break;
@@ -90,11 +91,14 @@ namespace Example
 			}
 		}
 
-		static string V(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", v.x, v.y, v.z).Replace("-0,", "0,").Replace("-0)", "0)"); }
+		static string V(Vector3 v) { return N(v.x, v.y, v.z); }
+		static string N(params float[] f) { return ("(" + string.Join(", ", f.Select(x => x.ToString("0.###", CultureInfo.InvariantCulture))) + ")").Replace("-0,", "0,").Replace("-0)", "0)"); }
+		static string C(Color c) { return N(c.r, c.g, c.b, c.a); }
 
 		static void Show(GameObject go)
 		{
 			Transform t = go.transform;
+			Console.WriteLine("  fog density " + RenderSettings.fogDensity.ToString("0.######") + " colour " + C(RenderSettings.fogColor) + ", timeScale " + Time.timeScale.ToString("0.###") + ", audio paused " + AudioListener.pause);
 			Console.WriteLine("  " + go.name + (go.activeInHierarchy ? " active" : " inactive") + " position " + V(t.position) + " rotation " + V(t.eulerAngles) + " scale " + V(t.localScale));
 			foreach (Component c in go.GetComponentsInChildren<Component>(true))
 			{
@@ -102,6 +106,16 @@ namespace Example
 					: c is UISprite ? "sprite " + ((UISprite)c).spriteName + (((UISprite)c).enabled ? "" : " (hidden)")
 					: c is TextMesh ? "text \"" + ((TextMesh)c).text + "\""
 					: c is UISlider ? "slider " + ((UISlider)c).value.ToString("0.00")
+					: c is Light ? "light enabled " + ((Light)c).enabled + ", intensity " + ((Light)c).intensity.ToString("0.###")
+					: c is LineRenderer ? "line " + ((LineRenderer)c).positionCount + " points"
+					: c is Renderer ? "renderer enabled " + ((Renderer)c).enabled + (((Renderer)c).sharedMaterial == null ? "" : ", colour " + C(((Renderer)c).sharedMaterial.color))
+					: c is ParticleEmitter ? "emitter enabled " + ((ParticleEmitter)c).enabled + ", energy " + ((ParticleEmitter)c).minEnergy.ToString("0.###") + " to " + ((ParticleEmitter)c).maxEnergy.ToString("0.###") + ", velocity " + V(((ParticleEmitter)c).localVelocity)
+					: c is AudioSource ? "audio " + (((AudioSource)c).clip == null ? "no clip" : ((AudioSource)c).clip.name) + ", playing " + ((AudioSource)c).isPlaying + ", pitch " + ((AudioSource)c).pitch.ToString("0.###")
+					: c is AudioListener ? "listener enabled " + ((AudioListener)c).enabled
+					: c is Camera ? "camera enabled " + ((Camera)c).enabled + ", size " + ((Camera)c).orthographicSize.ToString("0.###") + ", rect " + N(((Camera)c).rect.x, ((Camera)c).rect.y, ((Camera)c).rect.width, ((Camera)c).rect.height)
+					: c is UIPanel ? "panel alpha " + ((UIPanel)c).alpha.ToString("0.###")
+					: c is Engine ? "engine " + ((Engine)c).CurrentEngineState + ", throttle " + ((Engine)c).ThrottleController.GetAxisInput().ToString("0.###") + ", RPM " + ((Engine)c).GetRPM().ToString("0")
+					: c is ControlSurface ? "surface " + ((ControlSurface)c).Type + " input " + ((ControlSurface)c).Controller.GetAxisInput().ToString("0.###")
 					: null;
 				if (text != null) Console.WriteLine("    " + c.name + (c.gameObject.activeInHierarchy ? "" : " (inactive)") + ": " + text.Replace("\n", " / "));
 			}

@@ -38,15 +38,19 @@ public class ControlsTests : GameTest
 		info.joystickYMultiplicador = 2f;
 		Input.SetAxis("Roll", 0.8f);
 		Input.SetAxis("Pitch", -0.25f);
-		EngineLoop.Run(0.1f);
+		EngineLoop.Run(0.4f);
 		Assert.Equal(1f, Surface("AileronLeft"));
 		Assert.Equal(1f, Surface("AileronRight"));
 		Assert.Equal(-0.5f, Surface("Elevator"), 3);
 		Assert.Equal(0.8f, Find("JoystickManche").GetComponent<JoystickManche>().getInputTouchNormalized().x, 3);
 
-		// the keys turned tilt off, so the phone flies by the on-screen stick
+		// released keys ease the axes, the on-screen stick and the wings back to centre
 		Input.SetAxis("Roll", 0);
 		Input.SetAxis("Pitch", 0);
+		EngineLoop.Run(0.4f);
+		Assert.Equal(0f, Find("JoystickManche").GetComponent<JoystickManche>().getInputTouchNormalized().x, 1);
+		Assert.Equal(0f, Surface("AileronLeft"), 1);
+		// the keys turned tilt off, so the phone flies by the on-screen stick
 		Application.platform = RuntimePlatform.Android;
 		Touch(1560, 270);
 		Touch(1596, 324);
@@ -137,10 +141,14 @@ public class ControlsTests : GameTest
 		Assert.Equal(0.5f, Surface("Rudder"), 3);
 		Assert.Equal(rest + 0.05f, pedal.localPosition.z, 3);
 		Input.SetAxis("Yaw", -1);
-		EngineLoop.Run(0.1f);
+		EngineLoop.Run(0.5f);
 		Assert.Equal(0f, slider.value);
 		Assert.Equal(-1f, Surface("Rudder"));
 		Assert.Equal(rest - 0.1f, pedal.localPosition.z, 3);
+		Input.SetAxis("Yaw", 0);
+		EngineLoop.Run(0.5f);
+		Assert.Equal(0.5f, slider.value, 1);
+		Assert.Equal(0f, Surface("Rudder"), 1);
 
 		Camera minimap = Camera("MinimapCamera");
 		GUITexture button = Texture("MinimapButton");

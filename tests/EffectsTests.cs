@@ -230,10 +230,10 @@ public class EffectsTests : GameTest
 		ParticleEmitter puff = smoke.GetChild(1).particleEmitter;
 		Assert.Equal(-4f * 3000 / 10000, puff.localVelocity.z, 3);
 		Throttle(1);
-		EngineLoop.Frame();
+		EngineLoop.Run(2.1f);
 		Assert.Equal(-4f, puff.localVelocity.z, 3);
 		engines[0].CurrentEngineState = Engine.EngineState.Off;
-		EngineLoop.Frame();
+		EngineLoop.Run(3);
 		Assert.Equal(-1f, puff.localVelocity.z, 3);
 	}
 
@@ -242,13 +242,21 @@ public class EffectsTests : GameTest
 	{
 		GameObject aircraft = Fly(0, 0, 0);
 		PropelerController prop = aircraft.GetComponentInChildren<PropelerController>();
-		foreach (float[] step in new[] { new[] { 0f, 0f, 0.9f }, new[] { 0.5f, 0.5f, 0.4f }, new[] { 0.9f, 0.7f, 0f }, new[] { 1f, 0.7f, 0f } })
+		foreach (float[] step in new[] { new[] { 0f, 0f, 0.9f }, new[] { 0.5f, 0.5f, 0.4f }, new[] { 0.9f, 0.7f, 0f } })
 		{
 			Throttle(step[0]);
-			EngineLoop.Run(0.04f);
+			EngineLoop.Run(2.1f);
 			Assert.Equal(step[1], prop.propelerFast.color.a, 3);
 			Assert.Equal(step[2], prop.propeler.color.a, 3);
 		}
+		// full power from idle spools up through the fade: half way in a second, then the fast blades
+		Throttle(0);
+		EngineLoop.Run(2.1f);
+		Throttle(1);
+		EngineLoop.Run(1);
+		Assert.Equal(0.5f, prop.propelerFast.color.a, 1);
+		EngineLoop.Run(1.1f);
+		Assert.Equal(0.7f, prop.propelerFast.color.a, 3);
 	}
 
 	[Fact]

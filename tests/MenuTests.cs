@@ -337,6 +337,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void EachSceneStandsTheBannerWhereItsScriptSaysUntilNoAdsIsOwned()
 	{
+		PlayerPrefs.SetInt("Unibill.purchases.fs.noads", 1);
 		StartToMenu();
 		Assert.Equal(AdMobAdPlacement.BottomLeft, AdMob.banner);
 		Click("Mission 01");

@@ -50,6 +50,8 @@ public class MissionTests : GameTest
 		StartToMenu();
 		ArrayList planes = Planes();
 		Assert.Same(planes, Planes());
+		Assert.Equal(16, planes.Count);
+		Assert.All(planes.Cast<MissionPlane>(), p => Assert.Equal(6, p.missions.Count));
 		Assert.Equal(Unibiller.AllPurchasableItems[UnibillController.IAP_CEZNA].Id, ((MissionPlane)planes[0]).bundleId);
 		Assert.All(planes.Cast<MissionPlane>(), p => Assert.NotNull(p.bundleId));
 

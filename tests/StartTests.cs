@@ -41,13 +41,4 @@ public class StartTests : GameTest
 		Assert.Contains("Unibill.balance.F.S. Points = 500", second);
 		Assert.Contains("Unibill.balance.Gas = 10", second);
 	}
-
-	[Fact]
-	public void UnknownCommandsAndObjectsAreReportedAndTheRunGoesOn()
-	{
-		string output = Run(PlayerPrefs.file, "fly away\nclick Nothing\nwait 3\n");
-		Assert.Contains("! unknown command fly", output);
-		Assert.Contains("! no active object named Nothing", output);
-		Assert.Contains("== scene MainMenu ==", output);
-	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unibill in-app purchase plug-in and the app store behind it. The inventory
-// comes from src/Resources/unibillInventory.json; currency balances and purchase counts are kept
-// in PlayerPrefs. The store answers every purchase unpaid (onPurchaseFailed); only a test's own
-// call (CompletePurchase, internal) completes one.
+// comes from src/Resources/unibillInventory.json; currency balances are kept in PlayerPrefs and
+// purchase counts in memory. The store answers every purchase unpaid (onPurchaseFailed); only a
+// test's own call (CompletePurchase, internal) completes one.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +30,7 @@ public static class Unibiller
 	static PurchasableItem[] items;
 	static string[] currencies;
 	static Dictionary<string, Dictionary<string, decimal>> awards;
+	static readonly Dictionary<string, int> purchases = new Dictionary<string, int>();
 
 	static void Load()
 	{
@@ -81,7 +82,7 @@ public static class Unibiller
 		if (onTransactionsRestored != null) onTransactionsRestored(true);
 	}
 
-	public static int GetPurchaseCount(PurchasableItem item) { return PlayerPrefs.GetInt("Unibill.purchases." + item.Id); }
+	public static int GetPurchaseCount(PurchasableItem item) { int count; return purchases.TryGetValue(item.Id, out count) ? count : 0; }
 
 	public static decimal GetCurrencyBalance(string currencyId)
 	{
@@ -107,17 +108,17 @@ public static class Unibiller
 	internal static void CompletePurchase(string purchasableId)
 	{
 		PurchasableItem item = AllPurchasableItems.First(i => i.Id == purchasableId);
-		PlayerPrefs.SetInt("Unibill.purchases." + item.Id, GetPurchaseCount(item) + 1);
+		purchases[item.Id] = GetPurchaseCount(item) + 1;
 		foreach (KeyValuePair<string, Dictionary<string, decimal>> currency in awards)
 			if (currency.Value.ContainsKey(item.Id)) CreditBalance(currency.Key, currency.Value[item.Id]);
 		PlayerPrefs.Save();
 		if (onPurchaseComplete != null) onPurchaseComplete(item);
 	}
 
-	/// <summary>Forgets the listeners and the inventory, as a fresh start of the program would. Tests only.</summary>
+	/// <summary>Forgets the listeners, the inventory and the purchases, as a fresh start of the program would. Tests only.</summary>
 	internal static void Reset()
 	{
 		onBillerReady = null; onTransactionsRestored = null; onPurchaseCancelled = null; onPurchaseFailed = null; onPurchaseComplete = null;
-		items = null;
+		items = null; purchases.Clear();
 	}
 }

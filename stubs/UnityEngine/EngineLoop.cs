@@ -99,7 +99,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			inFrame = true;
-			Input.BeginFrame();
+			Input.BeginFrame(frameTime);
 			float dt = frameTime * Time.timeScale;
 			now += dt; Time.deltaTime = dt; Time.frameCount++;
 			foreach (Behaviour b in Receivers("Start").ToArray())

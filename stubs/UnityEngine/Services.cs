@@ -153,7 +153,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<string> held = new HashSet<string>(), before = new HashSet<string>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		static readonly Dictionary<string, float> axes = new Dictionary<string, float>(), targets = new Dictionary<string, float>();
 		static bool mouse, mouseBefore, finger, fingerBefore;
 		static Vector2 fingerAt, fingerWas;
 		static Touch[] current = new Touch[0];
@@ -162,7 +162,7 @@ namespace UnityEngine
 		public static Vector3 acceleration;
 
 		public static void SetKey(string key, bool down) { if (down) held.Add(key.ToLowerInvariant()); else held.Remove(key.ToLowerInvariant()); }
-		public static void SetAxis(string axis, float value) { axes[axis] = value; }
+		public static void SetAxis(string axis, float value) { targets[axis] = value; }
 		public static void SetMouseButton(bool down) { mouse = down; }
 		public static void SetTouch(bool down, Vector2 position) { finger = down; if (down) fingerAt = position; }
 
@@ -180,8 +180,14 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !mouse && mouseBefore; }
 		public static Touch[] touches { get { return current; } }
 
-		internal static void BeginFrame()
+		internal static void BeginFrame(float seconds)
 		{
+			// key axes move toward what was set at 3 units a second, as Unity's sensitivity and gravity move them
+			foreach (KeyValuePair<string, float> target in targets)
+			{
+				float value = GetAxis(target.Key), step = 3f * seconds;
+				axes[target.Key] = Math.Abs(target.Value - value) <= step ? target.Value : value + (target.Value > value ? step : -step);
+			}
 			if (finger || fingerBefore)
 			{
 				TouchPhase phase = !fingerBefore ? TouchPhase.Began : !finger ? TouchPhase.Ended : fingerAt != fingerWas ? TouchPhase.Moved : TouchPhase.Stationary;
@@ -198,7 +204,7 @@ namespace UnityEngine
 
 		internal static void Clear()
 		{
-			held.Clear(); before.Clear(); axes.Clear();
+			held.Clear(); before.Clear(); axes.Clear(); targets.Clear();
 			mouse = mouseBefore = finger = fingerBefore = false;
 			current = new Touch[0];
 			mousePosition = acceleration = Vector3.zero;

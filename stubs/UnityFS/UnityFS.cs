@@ -1,6 +1,6 @@
 // Stand-in for the UnityFS flight kit: the aircraft reads its airspeed, altitude and climb rate off
 // its rigidbody and transform (flying it is the start's part), engines turn their throttle input
-// into state, RPM and power, control surfaces and cockpit pieces take their input through an
+// into state, RPM (spooling toward the throttle's) and power, control surfaces and cockpit pieces take their input through an
 // InputController, and the aircraft cameras switch on and off.
 using UnityEngine;
 
@@ -49,7 +49,21 @@ public class Engine : MonoBehaviour
 	public InputController ThrottleController = new InputController();
 
 	public float GetEnginePowerZeroToOne() { return CurrentEngineState == EngineState.Running ? Mathf.Clamp01(ThrottleController.GetAxisInput()) : 0f; }
-	public float GetRPM() { return CurrentEngineState == EngineState.Running ? IdleRPM + (MaxRPM - IdleRPM) * GetEnginePowerZeroToOne() : 0f; }
+	float rpm;
+
+	/// <summary>The RPM that the state and throttle call for: idle to max when running, 0 when off.</summary>
+	float TargetRPM { get { return CurrentEngineState == EngineState.Running ? IdleRPM + (MaxRPM - IdleRPM) * GetEnginePowerZeroToOne() : 0f; } }
+
+	void Start() { rpm = TargetRPM; }
+
+	/// <summary>The engine spools up and down: the RPM moves toward its target by the idle-to-max span in 2 seconds.</summary>
+	void Update()
+	{
+		float step = (MaxRPM - IdleRPM) / 2f * Time.deltaTime;
+		rpm = Mathf.Abs(TargetRPM - rpm) <= step ? TargetRPM : rpm + (TargetRPM > rpm ? step : -step);
+	}
+
+	public float GetRPM() { return rpm; }
 }
 
 public class ControlSurface : MonoBehaviour
