@@ -20,8 +20,9 @@ namespace Example
 		public static void Build()
 		{
 			GameObject world = Scenes.Make("World", null, Vector3.zero, typeof(MissionCreator), typeof(MissionGenerator), typeof(LoadingManager));
-			world.GetComponent<MissionGenerator>().missionJSON = (TextAsset)Resources.Load("missions");
-			world.GetComponent<MissionGenerator>().generateMissionFile = generateMissions;
+			MissionGenerator generator = world.GetComponent<MissionGenerator>();
+			generator.missionJSON = (TextAsset)Resources.Load("missions");
+			generator.generateMissionFile = generateMissions;
 			MissionCreator creator = world.GetComponent<MissionCreator>();
 			creator.MethereologyStatus = MissionCreator.Methereology.notset;
 			GameObject hud = Scenes.Make("HUD", null, Vector3.zero);

@@ -183,11 +183,7 @@ namespace UnityEngine
 		internal static void BeginFrame(float seconds)
 		{
 			// key axes move toward what was set at 3 units a second, as Unity's sensitivity and gravity move them
-			foreach (KeyValuePair<string, float> target in targets)
-			{
-				float value = GetAxis(target.Key), step = 3f * seconds;
-				axes[target.Key] = Math.Abs(target.Value - value) <= step ? target.Value : value + (target.Value > value ? step : -step);
-			}
+			foreach (KeyValuePair<string, float> target in targets) axes[target.Key] = Mathf.MoveTowards(GetAxis(target.Key), target.Value, 3f * seconds);
 			if (finger || fingerBefore)
 			{
 				TouchPhase phase = !fingerBefore ? TouchPhase.Began : !finger ? TouchPhase.Ended : fingerAt != fingerWas ? TouchPhase.Moved : TouchPhase.Stationary;

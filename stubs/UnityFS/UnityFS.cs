@@ -1,7 +1,7 @@
 // Stand-in for the UnityFS flight kit: the aircraft reads its airspeed, altitude and climb rate off
 // its rigidbody and transform (flying it is the start's part), engines turn their throttle input
-// into state, RPM (spooling toward the throttle's) and power, control surfaces and cockpit pieces take their input through an
-// InputController, and the aircraft cameras switch on and off.
+// into state, RPM (spooling toward the throttle's) and power, control surfaces and cockpit pieces
+// take their input through an InputController, and the aircraft cameras switch on and off.
 using UnityEngine;
 
 /// <summary>Input of one control: a manual value in -1..1 once switched to manual input.</summary>
@@ -48,8 +48,9 @@ public class Engine : MonoBehaviour
 	[HideInInspector]
 	public InputController ThrottleController = new InputController();
 
-	public float GetEnginePowerZeroToOne() { return CurrentEngineState == EngineState.Running ? Mathf.Clamp01(ThrottleController.GetAxisInput()) : 0f; }
 	float rpm;
+
+	public float GetEnginePowerZeroToOne() { return CurrentEngineState == EngineState.Running ? Mathf.Clamp01(ThrottleController.GetAxisInput()) : 0f; }
 
 	/// <summary>The RPM that the state and throttle call for: idle to max when running, 0 when off.</summary>
 	float TargetRPM { get { return CurrentEngineState == EngineState.Running ? IdleRPM + (MaxRPM - IdleRPM) * GetEnginePowerZeroToOne() : 0f; } }
@@ -57,11 +58,7 @@ public class Engine : MonoBehaviour
 	void Start() { rpm = TargetRPM; }
 
 	/// <summary>The engine spools up and down: the RPM moves toward its target by the idle-to-max span in 2 seconds.</summary>
-	void Update()
-	{
-		float step = (MaxRPM - IdleRPM) / 2f * Time.deltaTime;
-		rpm = Mathf.Abs(TargetRPM - rpm) <= step ? TargetRPM : rpm + (TargetRPM > rpm ? step : -step);
-	}
+	void Update() { rpm = Mathf.MoveTowards(rpm, TargetRPM, (MaxRPM - IdleRPM) / 2f * Time.deltaTime); }
 
 	public float GetRPM() { return rpm; }
 }
