@@ -21,7 +21,7 @@ public class CameraResize : MonoBehaviour
 
 	/// <summary>
 	/// Ratios are compared as truncated hundredths, so 1.3333 becomes 133. The first table entry at
-	/// or above the screen picks the index, and anything wider than 1.775 falls back to index 0.
+	/// or above the screen picks the index, and anything wider than 1.775 takes the last one.
 	/// </summary>
 	private int getIndexOfXandW()
 	{
@@ -37,7 +37,7 @@ public class CameraResize : MonoBehaviour
 			}
 		}
 
-		return 0;
+		return listOfAspectRatio.Length - 1;
 	}
 
 	// Use this for initialization

@@ -4,8 +4,7 @@ public class ChangingCameraShader : MonoBehaviour {
 
 	public Shader heatVisionShader;
 	void Start () {
-		// RenderWithShader renders this camera once with the replacement shader; later frames use
-		// the normal shaders.
-		camera.RenderWithShader(heatVisionShader, "RenderType");
+		// The replacement shader stays on this camera for every later frame.
+		camera.SetReplacementShader(heatVisionShader, "RenderType");
 	}
 }

@@ -47,7 +47,7 @@ public class GearControl : MonoBehaviour
 			audio.Play ();
 			animating = true;
 			animation.Play ("Gear");
-			Invoke ("Unblock", animation["Gear"].length);
+			Invoke ("Unblock", animation["Gear"].length / animationSpeed);
 			if (wheels != null && wheels.Length > 0) {
 				foreach (WheelCollider item in wheels) {
 					item.enabled = gearDown;

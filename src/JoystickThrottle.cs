@@ -132,12 +132,13 @@ using UnityEngine;
 			} else {
 				//pega as superfícies de controle, e seta o valor manual = input.teclado - direcionais(setinhas ou WASD) ou Joystick
 				try {
-					// Searches the whole scene. An empty array is non-null, so it is never
-					// searched again.
+					// Searches the whole scene, and again on the next step while none is found.
 					engines = FindObjectsOfType (typeof(Engine)) as Engine[] ;
 					foreach (Engine engine in engines) {
 						engine.ThrottleController.SetInputSource (InputController.InputSource.Manual);
 					}
+					if (engines.Length == 0)
+						engines = null;
 				} catch {
 				}
 			}

@@ -31,13 +31,12 @@ public class MissionTip : MonoBehaviour {
 		tipBar.transform.localScale = new Vector3(wSize, 0.5f, 1);
 		
 		startPos = new Vector3(wSize/2, text.transform.localPosition.y, text.transform.localPosition.z);
-		// The end point lies past the left edge by the text's width, so the text fully leaves the
-		// bar.
-		endPos = new Vector3( - wSize/2 - getTextSize(), text.transform.localPosition.y, text.transform.localPosition.z);
-
 		// Show then hide sets up the text and position but delays the first tip by secondsOff
 		// seconds.
 		showTip();
+		// The end point lies past the left edge by the tip's width, so the text fully leaves the
+		// bar.
+		endPos = new Vector3( - wSize/2 - getTextSize(), text.transform.localPosition.y, text.transform.localPosition.z);
 		hideTip();
 	}
 

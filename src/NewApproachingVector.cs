@@ -207,7 +207,7 @@ public class NewApproachingVector : MonoBehaviour
 				{
 					endWayInLine.transform.position = endPoint.transform.position;
 					endWayInLine.transform.rotation = endPoint.transform.rotation;
-					endWayInLine.transform.position += endWayInLine.transform.right * inLineDistance;
+					endWayInLine.transform.position -= endWayInLine.transform.right * inLineDistance;
 				}
 			}
 			else

@@ -102,6 +102,7 @@ public class PauseController : MonoBehaviour {
 
 	public void exit() {
 		pauseMenu.SetActive(false);
+		setPause(false);
 		// The Loading scene reads its destination from the TO_LOAD key.
 		PlayerPrefs.SetString("TO_LOAD", "MainMenu");
 		PlayerPrefs.Save();

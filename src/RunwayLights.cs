@@ -382,13 +382,11 @@ public class RunwayLights : MonoBehaviour {
 			
 			if(i < qtde/2)
 			{
-				// Every green light gets z 0, not the far-end z; the position set before the loop
-				// is overwritten each pass.
-				position = new Vector3(-distanceFromCenter-(dist*i)-dist, posY, 0);
+				position = new Vector3(-distanceFromCenter-(dist*i)-dist, posY, right.transform.localPosition.z);
 			}
 			else
 			{
-				position = new Vector3(distanceFromCenter + (dist*(i-(qtde/2))) + dist, posY, 0);
+				position = new Vector3(distanceFromCenter + (dist*(i-(qtde/2))) + dist, posY, right.transform.localPosition.z);
 			}
 			
 			GameObject lightIns = null;

@@ -106,6 +106,8 @@ public class ThrottleController : MonoBehaviour {
 				{
 					e.ThrottleController.SetInputSource(InputController.InputSource.Manual);
 				}
+				// Searched again on the next step while none is found.
+				if(engines.Length == 0) engines = null;
 			}
 			catch
 			{}

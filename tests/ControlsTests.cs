@@ -116,6 +116,29 @@ public class ControlsTests : GameTest
 	}
 
 	[Fact]
+	public void ThrottleKeysAndSliderReachAnAircraftSpawnedAfterTheirFirstStep()
+	{
+		StartToMenu();
+		MissionGenerator.setCurrentMission(MissionOf(Learjet, 0));
+		Application.platform = RuntimePlatform.Android;
+		EngineLoop.LoadLevel("CenaBoeing");
+		MissionCreator creator = Object.FindObjectOfType<MissionCreator>();
+		creator.enabled = false;
+		EngineLoop.Run(0.1f);
+		creator.enabled = true;
+		EngineLoop.Run(0.2f);
+		Engine[] engines = (Engine[])Object.FindObjectsOfType(typeof(Engine));
+		Assert.Equal(2, engines.Length);
+		// on a phone the keys reach the engines through the on-screen throttle alone, the slider through ThrottleController
+		Key("5");
+		EngineLoop.Run(0.1f);
+		Assert.All(engines, e => Assert.Equal(0.5f, e.ThrottleController.GetAxisInput(), 3));
+		Find("ThrottleSlider2").GetComponent<UISlider>().value = 0.3f;
+		EngineLoop.Run(0.1f);
+		Assert.All(engines, e => Assert.Equal(0.3f, e.ThrottleController.GetAxisInput(), 3));
+	}
+
+	[Fact]
 	public void ThrottleButtonCyclesTheAircraftCameras()
 	{
 		Fly(Learjet, true);
@@ -287,6 +310,9 @@ public class ControlsTests : GameTest
 
 		Click("PauseButton");
 		Click("ExitButton");
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(AudioListener.pause);
 		EngineLoop.Run(0.2f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		PlayerPrefs.file = PlayerPrefs.file; // read back from the file

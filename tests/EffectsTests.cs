@@ -313,6 +313,11 @@ public class EffectsTests : GameTest
 		Transform[] centre = runway.Cast<Transform>().Where(t => t.localPosition.x == 0 && t.localPosition.z > 0 && t.localPosition.z < 2990 && t.renderer != null).ToArray();
 		Assert.NotEmpty(centre);
 		Assert.All(centre, t => Assert.Equal(6f * 300 / 99999, t.localScale.x, 4));
+		// a green row of 20 beyond the edges at each end: landing at z 0, takeoff at the last edge light
+		float edge = runway.GetComponent<RunwayLights>().distanceFromCenter;
+		float[] greenRows = runway.Cast<Transform>().Where(t => Mathf.Abs(t.localPosition.x) > edge).GroupBy(t => t.localPosition.z).Where(g => g.Count() == 20).Select(g => g.Key).ToArray();
+		Assert.Equal(2, greenRows.Length);
+		Assert.Equal(0f, greenRows.Min());
 		Assert.Equal(6f + 300 / 150f, airport.GetChild(2).localScale.x, 3);
 		Assert.Empty(Errors());
 	}
@@ -417,7 +422,7 @@ public class EffectsTests : GameTest
 	// ---- cameras ----
 
 	[Fact]
-	public void CamerasFitTheAspectAskTheHeatVisionRenderOnceAndThePerformanceTestLiftsTheAircraftOnlyWhenOn()
+	public void CamerasFitTheAspectKeepTheHeatVisionShaderAndThePerformanceTestLiftsTheAircraftOnlyWhenOn()
 	{
 		int width = Screen.width, height = Screen.height;
 		GameObject aircraft;
@@ -426,7 +431,7 @@ public class EffectsTests : GameTest
 		try { aircraft = Fly(0, 0, 0); EngineLoop.Run(1f); }
 		finally { Screen.width = width; Screen.height = height; }
 		Assert.Equal(5f * 16 / 9 * 1536 / 2048, Find("OverlayCamera").camera.orthographicSize, 4);
-		Assert.Equal(1, Find("HeatVisionCamera").camera.replacementRenders);
+		Assert.Equal("HeatVision", Find("HeatVisionCamera").camera.replacementShader.name);
 		Assert.Equal(1.5f, aircraft.transform.position.y);
 		aircraft.transform.eulerAngles = new Vector3(10, 90, 5);
 		Find("PerformanceTest").SetActive(true);

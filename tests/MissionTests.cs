@@ -168,6 +168,14 @@ public class MissionTests : GameTest
 		Renderer[] markers = UnityEngine.Object.FindObjectsOfType(typeof(MeshRenderer)).Cast<Renderer>().Where(r => r.name == "WaypointMarker(Clone)").ToArray();
 		for (int i = 20; i < 35; i++) Assert.Equal(i % 2 == 0, markers.Single(r => r.transform.position == path[i].pos).enabled);
 		Assert.DoesNotContain(markers, r => r.transform.position == path[35].pos);
+
+		// from XNOR, left of XSUL's landing point, the lateral turn lies left of the final approach's line
+		Restart();
+		Fly(0, 2);
+		EngineLoop.Run(0.2f);
+		route = NewApproachingVector.lstGPSPoints;
+		Assert.True(route[0].pos.x < route[6].pos.x);
+		Assert.True(route[3].pos.x < route[4].pos.x);
 	}
 
 	[Fact]

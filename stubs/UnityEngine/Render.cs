@@ -13,7 +13,7 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public float farClipPlane = 1000f;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		internal int replacementRenders;
+		internal Shader replacementShader;
 
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -39,7 +39,7 @@ namespace UnityEngine
 			return new Ray(transform.position, transform.TransformDirection(new Vector3(vx * h * aspect, vy * h, 1f)));
 		}
 
-		public void RenderWithShader(Shader shader, string replacementTag) { replacementRenders++; }
+		public void SetReplacementShader(Shader shader, string replacementTag) { replacementShader = shader; }
 	}
 
 	public class Light : Behaviour
