@@ -23,6 +23,7 @@ public class MissionCreator : MonoBehaviour {
 	private Waypoint point;
 	private GameObject planeToSpawn;
 	private Airport[] lstAirports;
+	private bool missionCompleted;
 
 	public static Airport initialAirport;
 	public static Airport finalAirport;
@@ -171,6 +172,10 @@ public class MissionCreator : MonoBehaviour {
 		// Case-insensitive substring match, so a runway named "rwy_ABC_09" counts as landing at
 		// airport "ABC".
 		if(runway.ToLower().IndexOf(mission.aeroportoFinal.ToLower()) >= 0){	
+			// A later touch on the runway, such as a bounce, pays no second reward.
+			if(missionCompleted)
+				return true;
+			missionCompleted = true;
 			// Progress is saved now; the completion text and reward follow 15 seconds later, then
 			// the main menu 8 seconds after that.
 			Invoke("ativarMissionComplete", 15);

@@ -203,7 +203,9 @@ public class MissionTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("MISSION_UNLOCKEDCessna1721"));
 		Assert.Equal(1, PlayerPrefs.GetInt("MISSION_TO_PLAYCessna172"));
 		Assert.False(EnginesOff(plane));
-		EngineLoop.Run(14.8f);
+		// A bounce: a second gentle touch on the same runway
+		Touch(plane, Runway("XLES"), new Vector3(0, 0, 60));
+		EngineLoop.Run(14);
 		Assert.Equal(0, Unibiller.GetCurrencyBalance("F.S. Points"));
 		EngineLoop.Run(0.2f);
 		Assert.Equal(200, Unibiller.GetCurrencyBalance("F.S. Points"));
