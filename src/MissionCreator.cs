@@ -71,8 +71,7 @@ public class MissionCreator : MonoBehaviour {
 	void loadRandom(){
 		ArrayList arrMissions = MissionGenerator.loadMissionFile();
 
-		int randomPlane = (int)planeOnDevelopment;
-		MissionPlane plane = (MissionPlane) arrMissions[randomPlane];
+		MissionPlane plane = (MissionPlane) arrMissions[planeOnDevelopment];
 		
 		// Always the second mission of the plane chosen by planeOnDevelopment.
 		int randomMission = 1;

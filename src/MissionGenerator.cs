@@ -264,8 +264,7 @@ public class MissionGenerator : MonoBehaviour {
 						for(int i=0; i < totalJSONArray; ++i){
 							JSONValue missionJSON = jarrayA[i];
 							JSONArray anArray = missionJSON.Array;
-							string test =  getValue(anArray, "Mission-distance");
-							missionSizeToCompare = (int) int.Parse(test);
+							missionSizeToCompare = int.Parse(getValue(anArray, "Mission-distance"));
 							// Distances equal to the previous pick are skipped; if nothing
 							// qualifies, index 0 is taken.
 							if(missionSizeToCompare < orderedLowestMissionSize && missionSizeToCompare != lastMissionSize) {

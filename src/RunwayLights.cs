@@ -184,7 +184,7 @@ public class RunwayLights : MonoBehaviour {
 			// out, then is shrunk by the ratio of camera-to-parent distance to distance. Example:
 			// distance 400, dist 400, z 100 gives reference 300; distanceR 15 gives scale 3 + 20 =
 			// 23, clamped to maxScale 6.
-			float reference =  Mathf.Abs(left.transform.localPosition.z - distance) * dist / (distance * 1f);
+			float reference =  Mathf.Abs(left.transform.localPosition.z - distance) * dist / distance;
 			distanceR = distanceLeftRight * dist/distance;
 		
 			
@@ -216,7 +216,7 @@ public class RunwayLights : MonoBehaviour {
 		for(int i = 0; i < qtdeGreenLights; i++)
 		{
 			GameObject left = listLandingLights[i];
-			float reference =  Mathf.Abs(left.transform.localPosition.z - distance) * dist / (distance * 1f);
+			float reference =  Mathf.Abs(left.transform.localPosition.z - distance) * dist / distance;
 			distanceR = distanceFromCenter * dist/distance;
 			float scale = minScale + reference / (distanceR);
 			if(scale > maxScale) scale = maxScale;
@@ -229,7 +229,7 @@ public class RunwayLights : MonoBehaviour {
 		for(int i = 0; i < blinkLightQtde; i++)
 		{
 			GameObject left = listBlinkLight[i];
-			float reference =  Mathf.Abs(left.transform.localPosition.z - distance) * dist / (distance * 1f);
+			float reference =  Mathf.Abs(left.transform.localPosition.z - distance) * dist / distance;
 			distanceR = distanceLeftRight * dist/distance;
 			// Blink lights start at 6, which already equals maxScale by default, so the clamp
 			// holds them at 6 unless maxScale changes.
@@ -257,7 +257,7 @@ public class RunwayLights : MonoBehaviour {
 		for(int i = 0; i < blinkLightQtde; i++)
 		{
 			GameObject left = listBlinkTakeoffLight[i];
-			float reference =  Mathf.Abs(left.transform.localPosition.z - distance) * dist / (distance * 1f);
+			float reference =  Mathf.Abs(left.transform.localPosition.z - distance) * dist / distance;
 			distanceR = distanceLeftRight * dist/distance;
 			float scale = 6f + reference / 30f;
 			if(scale > maxScale) scale = maxScale;
@@ -274,7 +274,7 @@ public class RunwayLights : MonoBehaviour {
 		{
 			GameObject left = listTakeoffLights[i];
 			if(left == null) continue;
-			float reference =  Mathf.Abs(left.transform.localPosition.z - distance) * dist / (distance * 1f);
+			float reference =  Mathf.Abs(left.transform.localPosition.z - distance) * dist / distance;
 			 distanceR = distanceFromCenter * dist/distance;
 			float scale = minScale + reference / distanceR;
 			if(scale > maxScale) scale = maxScale;

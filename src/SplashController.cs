@@ -5,8 +5,8 @@ public class SplashController : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // The splash stays up one second before loading begins.
         Invoke("loadGame", 1.0f);
     }
@@ -24,7 +24,7 @@ public class SplashController : MonoBehaviour {
     void loadGame(){
         initGas();
 
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Saved before switching so the Loading scene can read TO_LOAD.
         PlayerPrefs.SetString("TO_LOAD", "MainMenu");
         PlayerPrefs.Save();

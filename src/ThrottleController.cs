@@ -32,7 +32,7 @@ public class ThrottleController : MonoBehaviour {
 		}
 		
 		CancelInvoke("getPlane");
-		Engine[] list = (Engine[])aircraft.GetComponentsInChildren<Engine>();
+		Engine[] list = aircraft.GetComponentsInChildren<Engine>();
 
 		areaOneEngine.SetActive(false);
 		areaTwoEngines.SetActive(false);

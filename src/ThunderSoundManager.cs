@@ -9,7 +9,7 @@ public class ThunderSoundManager : MonoBehaviour {
 		// volume is 0.2 to 1.0. It serves as the delay in seconds and sets the pitch at 0.85 to
 		// 1.25.
 		this.volume = 1.1f - UnityEngine.Random.Range (1, 10) / 10.0f;
-		Invoke ("sound", (float)volume);
+		Invoke ("sound", volume);
 	}
 	
 	void sound (){
@@ -17,9 +17,9 @@ public class ThunderSoundManager : MonoBehaviour {
 		AudioSource audio = this.gameObject.AddComponent<AudioSource>();
 		audio.clip = thunder [indice];
 		audio.Play ();
-		audio.volume = (float) 1;
+		audio.volume = 1f;
 		Debug.Log ("TocouThunder!");
-		audio.pitch = 0.75f + (float)volume / 2;
+		audio.pitch = 0.75f + volume / 2;
 		// The object removes itself once the clip has finished.
 		Invoke ("killme", thunder [indice].length);
 	}
