@@ -113,8 +113,7 @@ public class AviationGPS : MonoBehaviour {
 			// Local wall-clock time; minutes are zero-padded, hours are not.
 			string timeStr = "" + System.DateTime.Now.Hour + ":" + ((m < 10) ? "0"+m : ""+m);
 
-			string text = timeStr + "\n" + updatedETA + "\n" + distance;
-			labelNGUIDistance.text = text;
+			labelNGUIDistance.text = timeStr + "\n" + updatedETA + "\n" + distance;
 		}
 	}
 }

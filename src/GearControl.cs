@@ -60,8 +60,7 @@ public class GearControl : MonoBehaviour
         if (aircraft == null)
         {
 			aircraft = FindObjectOfType<Aircraft>();
-			Transform list = aircraft.transform.FindChild("Wheels");
-			wheels = list.GetComponentsInChildren<WheelCollider>();
+			wheels = aircraft.transform.FindChild("Wheels").GetComponentsInChildren<WheelCollider>();
 		}
 	}
 	

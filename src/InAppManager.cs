@@ -48,8 +48,7 @@ public class InAppManager : MonoBehaviour
 				MainMenuController1.sharedInstace().buttonButtonRemoveADs.SetActive(false);
 				return;
 			}
-			UISprite guiTexture = MainMenuController.sharedInstance().buttonButtonRemoveADs.transform.FindChild(MainMenuController.OWN_AIRCRAFT).GetComponent<UISprite>();
-			guiTexture.enabled = true;
+			MainMenuController.sharedInstance().buttonButtonRemoveADs.transform.FindChild(MainMenuController.OWN_AIRCRAFT).GetComponent<UISprite>().enabled = true;
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_CEZNA].Id) {
             aircraftPurchased(PREFAB_NAME_CESSNA172);
 		} else if (itemId == Unibiller.AllPurchasableItems [UnibillController.IAP_BEACH_B].Id) {

@@ -37,7 +37,7 @@ public class LightningManager : MonoBehaviour {
 		
 		// A bolt spawns on every even count above 2.
 		if (qtdeLighting > 2 && qtdeLighting % 2 == 0) {
-			GameObject ins = (GameObject) Instantiate (thunder, this.transform.position, Quaternion.identity);
+			Instantiate (thunder, this.transform.position, Quaternion.identity);
 		}
 		
 		Invoke ("piscar", time);

@@ -426,8 +426,7 @@ public class MainMenuController : MonoBehaviour
 	{
 		while(lockedPack) yield return null;
 		lockedPack = true;
-		string currentGroup = group;
-		ArrayList aircraftPack = getPackAircraftList(currentGroup);
+		ArrayList aircraftPack = getPackAircraftList(group);
 		AircraftPurchaseController.sharedInstace().aircraftPackPurchased(aircraftPack);
 
 		updateLabelAvailableMoneyAndGas();
@@ -457,8 +456,7 @@ public class MainMenuController : MonoBehaviour
 	{
 		while(lockedAircraft) yield return null;
 		lockedAircraft = true;
-		string currentAircraftName = aircraftName;
-		AircraftPurchaseController.sharedInstace().aircraftPurchased(currentAircraftName);
+		AircraftPurchaseController.sharedInstace().aircraftPurchased(aircraftName);
 		changeAircraft();
 		
 		loadAircrafts ();

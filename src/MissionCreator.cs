@@ -74,8 +74,7 @@ public class MissionCreator : MonoBehaviour {
 		MissionPlane plane = (MissionPlane) arrMissions[planeOnDevelopment];
 		
 		// Always the second mission of the plane chosen by planeOnDevelopment.
-		int randomMission = 1;
-		Mission m = (Mission)plane.missions[randomMission];
+		Mission m = (Mission)plane.missions[1];
 		
 		if (loadMissionInfo(m)) {
 			

@@ -73,8 +73,7 @@ public class RunwayLights : MonoBehaviour {
 		if(combine != null) Destroy(gameObject.GetComponent<CombineChildren>());
 		
 		manager.startSearchForMeshes();
-		RunwayLights script = gameObject.GetComponent<RunwayLights>();
-		script.enabled = false;
+		gameObject.GetComponent<RunwayLights>().enabled = false;
 		CancelInvoke("StartingLights");
 	}
 

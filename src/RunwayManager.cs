@@ -62,8 +62,7 @@ public class RunwayManager : MonoBehaviour {
 					for (int i = 0; i < this.lstBlinkLights.Count; i++) {
 
 							if (i == indiceBlink) {
-									Vector3 vec = (Vector3)this.lstBlinkLights [i];
-									blinkLight.transform.position = vec;
+									blinkLight.transform.position = (Vector3)this.lstBlinkLights [i];
 									break;
 							}
 
@@ -78,8 +77,7 @@ public class RunwayManager : MonoBehaviour {
 					for (int i = 0; i < lstBlinkLightsTakeOff.Count; i++) {
 
 							if (i == indiceBlinkTakeoff) {
-									Vector3 vec = (Vector3)lstBlinkLightsTakeOff [i];
-									blinkTakeOffLight.transform.position = vec;
+									blinkTakeOffLight.transform.position = (Vector3)lstBlinkLightsTakeOff [i];
 									break;
 							}
 

@@ -53,8 +53,7 @@ public class ThunderManager : MonoBehaviour {
 
 			// Each segment drops 0 to 1000 units and moves 200 to 400 units on x and z, starting
 			// 2000 above the origin.
-			float yAluno = lastPos.y - y;
-			Vector3 pos = new Vector3(lastPos.x + x, yAluno, lastPos.z + z);
+			Vector3 pos = new Vector3(lastPos.x + x, lastPos.y - y, lastPos.z + z);
 			
 			lineRenderer.SetPosition(indice, pos);
 			
