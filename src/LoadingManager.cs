@@ -85,8 +85,8 @@ public class LoadingManager : MonoBehaviour
 
                         try
                         {
-                            GameObject obj2 = (GameObject)Resources.Load("NewTerrain/Terrain" + indice + string.Empty);
-                            GameObject quad = (GameObject)Instantiate(obj2, obj2.transform.position, obj2.transform.rotation);
+                            GameObject terrainPrefab = (GameObject)Resources.Load("NewTerrain/Terrain" + indice);
+                            GameObject quad = (GameObject)Instantiate(terrainPrefab, terrainPrefab.transform.position, terrainPrefab.transform.rotation);
                             quad.name = "000: " + quad.name;
                         }
                         catch (System.Exception e)

@@ -210,9 +210,9 @@ public class MainMenuController1 : MonoBehaviour {
 		int missionLeft = MAX_MISSIONS_COUNT-currentMissionPlane.missions.Count;
 		int[] result = new int[missionLeft];
 		
-		int number = UnityEngine.Random.Range(1,3);
+		int step = UnityEngine.Random.Range(1,3);
 		for(int i=0;i<result.Length;i++){
-			result[i]=(hangarAircraftIndex + number*(i+1))%arrayListOfMissionPlane.Count;
+			result[i]=(hangarAircraftIndex + step*(i+1))%arrayListOfMissionPlane.Count;
 		}
 		
 		return result;
@@ -342,8 +342,8 @@ public class MainMenuController1 : MonoBehaviour {
 				loadSelectedAircraftMissions();
 				loadRandomMissions();
 				fillVerticalButtons();
-				MissionPlane mission = (MissionPlane) arrayListOfMissionPlane[hangarAircraftIndex];
-				if(AircraftPurchaseController.sharedInstace().ownAircraft(mission)){
+				MissionPlane currentMissionPlane = (MissionPlane) arrayListOfMissionPlane[hangarAircraftIndex];
+				if(AircraftPurchaseController.sharedInstace().ownAircraft(currentMissionPlane)){
 					buttonBuyAircraft.SetActive(false);
 				}else{
 					updatePrice(buttonBuyAircraft.transform.FindChild(BUTTON_LABEL_PRICE).GetComponent<UILabel>());

@@ -207,39 +207,37 @@ public class MissionGenerator : MonoBehaviour {
 					
 					
 					
-					// Each value wraps the object built just above, in the same order, whatever
-					// its name says. getValue finds entries by key, so array order doesn't matter
-					// to the reader.
-					JSONValue j_info = new JSONValue(jPlanoObj);
-					JSONValue j_aeroportoStart = new JSONValue(jPlanoName);
-					JSONValue j_name = new JSONValue(jAeroportoStart);
-					JSONValue j_distance = new JSONValue(jAeroportoFinish);
-					JSONValue j_aeroFinish = new JSONValue(jTakeOffRunway);
-					JSONValue j_starterRunway = new JSONValue(jDirection);
-					JSONValue j_finRunway = new JSONValue(jLandingRunway);
-					JSONValue j_wheater = new JSONValue(jEngineStatus);
-					JSONValue j_planeGender = new JSONValue(jWeather);
-					JSONValue j_completionTime = new JSONValue(jMinDistance);
-					JSONValue j_completion = new JSONValue(jReward);
-					JSONValue j_group4 = new JSONValue(jFuel);
-					JSONValue j_group = new JSONValue(jPrice);
-					JSONValue jJson = new JSONValue(jGroup);
+					// getValue finds entries by key, so array order doesn't matter to the reader.
+					JSONValue j_plane = new JSONValue(jPlanoObj);
+					JSONValue j_name = new JSONValue(jPlanoName);
+					JSONValue j_aeroportoStart = new JSONValue(jAeroportoStart);
+					JSONValue j_aeroportoFinish = new JSONValue(jAeroportoFinish);
+					JSONValue j_takeOffRunway = new JSONValue(jTakeOffRunway);
+					JSONValue j_direction = new JSONValue(jDirection);
+					JSONValue j_landingRunway = new JSONValue(jLandingRunway);
+					JSONValue j_engineStatus = new JSONValue(jEngineStatus);
+					JSONValue j_weather = new JSONValue(jWeather);
+					JSONValue j_distance = new JSONValue(jMinDistance);
+					JSONValue j_reward = new JSONValue(jReward);
+					JSONValue j_fuel = new JSONValue(jFuel);
+					JSONValue j_price = new JSONValue(jPrice);
+					JSONValue j_group = new JSONValue(jGroup);
 					
 					
-					jarray.Add(j_info);
-					jarray.Add(j_aeroportoStart);
+					jarray.Add(j_plane);
 					jarray.Add(j_name);
+					jarray.Add(j_aeroportoStart);
+					jarray.Add(j_aeroportoFinish);
+					jarray.Add(j_takeOffRunway);
+					jarray.Add(j_direction);
+					jarray.Add(j_landingRunway);
+					jarray.Add(j_engineStatus);
+					jarray.Add(j_weather);
 					jarray.Add(j_distance);
-					jarray.Add(j_aeroFinish);
-					jarray.Add(j_starterRunway);
-					jarray.Add(j_finRunway);
-					jarray.Add(j_wheater);
-					jarray.Add(j_planeGender);
-					jarray.Add(j_completionTime);
-					jarray.Add(j_completion);
-					jarray.Add(j_group4);
+					jarray.Add(j_reward);
+					jarray.Add(j_fuel);
+					jarray.Add(j_price);
 					jarray.Add(j_group);
-					jarray.Add(jJson);
 					
 					jarrayA.Add(jarray);
 				}

@@ -10,25 +10,25 @@ public class PropelerController : MonoBehaviour {
 
     private float maxRMP;
 
-    Engine lstEngines;
+    Engine engine;
 
     float currentRMP = 10;
     // Use this for initialization
     void Start () {
-        if (lstEngines == null) {
-            lstEngines = GameObject.FindObjectOfType<Engine>();
-            if(lstEngines!=null)
-                maxRMP = lstEngines.MaxRPM - lstEngines.IdleRPM;
+        if (engine == null) {
+            engine = GameObject.FindObjectOfType<Engine>();
+            if(engine!=null)
+                maxRMP = engine.MaxRPM - engine.IdleRPM;
         }
     }
 	
 	// Update is called once per frame
 	void Update () {
-        if (lstEngines != null)
+        if (engine != null)
         {
             // Idle 800 and max 2800 give maxRMP 2000. At 1800 RPM the ratio is 0.5, so fast alpha
             // is 0.5 and normal alpha 0.4. Fast alpha caps at 0.7.
-            currentRMP = lstEngines.GetRPM() - lstEngines.IdleRPM;
+            currentRMP = engine.GetRPM() - engine.IdleRPM;
 
             if (currentRMP < maxRMP){
                 Color c = propelerFast.color;
@@ -44,9 +44,9 @@ public class PropelerController : MonoBehaviour {
         else
         {
             // The engine may not exist at Start, so keep searching each frame.
-            lstEngines = GameObject.FindObjectOfType<Engine>();
-            if (lstEngines != null)
-                maxRMP = lstEngines.MaxRPM - lstEngines.IdleRPM;
+            engine = GameObject.FindObjectOfType<Engine>();
+            if (engine != null)
+                maxRMP = engine.MaxRPM - engine.IdleRPM;
         }
     }
 }

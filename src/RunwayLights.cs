@@ -291,9 +291,9 @@ public class RunwayLights : MonoBehaviour {
 	/// </summary>
 	void makeBlinkTakeoffLight()
 	{
-		GameObject right = listLeft[maxLightsLeftRight-1];
+		GameObject lastLeftLight = listLeft[maxLightsLeftRight-1];
 		float dist = distanceLeftRight/5;
-		Vector3 position = new Vector3(0, posY, right.transform.localPosition.z+(dist*2));
+		Vector3 position = new Vector3(0, posY, lastLeftLight.transform.localPosition.z+(dist*2));
 		Vector3 scale = new Vector3(6, 2, 1);
 
 		for(int i = 0; i < blinkLightQtde; i++)
@@ -372,8 +372,8 @@ public class RunwayLights : MonoBehaviour {
 		// give 4.
 		float dist = ((distanceFromCenter * 2)/qtde)*2;
 		int qtdeBuilt = 0;
-		GameObject right = listLeft[maxLightsLeftRight-1];
-		Vector3 position = new Vector3(-dist*(qtde/2)+(dist/2), posY, right.transform.localPosition.z);
+		GameObject lastLeftLight = listLeft[maxLightsLeftRight-1];
+		Vector3 position = new Vector3(-dist*(qtde/2)+(dist/2), posY, lastLeftLight.transform.localPosition.z);
 		Vector3 scale = new Vector3(minScale, minScale, 1);
 
 		for(int i = 0; i < qtde; i++)
@@ -381,11 +381,11 @@ public class RunwayLights : MonoBehaviour {
 			
 			if(i < qtde/2)
 			{
-				position = new Vector3(-distanceFromCenter-(dist*i)-dist, posY, right.transform.localPosition.z);
+				position = new Vector3(-distanceFromCenter-(dist*i)-dist, posY, lastLeftLight.transform.localPosition.z);
 			}
 			else
 			{
-				position = new Vector3(distanceFromCenter + (dist*(i-(qtde/2))) + dist, posY, right.transform.localPosition.z);
+				position = new Vector3(distanceFromCenter + (dist*(i-(qtde/2))) + dist, posY, lastLeftLight.transform.localPosition.z);
 			}
 			
 			GameObject lightIns = null;
@@ -413,7 +413,7 @@ public class RunwayLights : MonoBehaviour {
 		int littleQtde = 6;
 		dist = (distanceFromCenter/littleQtde);
 		// The 6-light row sits three quarters of a centre spacing beyond the last edge light.
-		position = new Vector3(-dist*(littleQtde/2)-(dist/4), posY, right.transform.localPosition.z + distanceCenter*0.75f);
+		position = new Vector3(-dist*(littleQtde/2)-(dist/4), posY, lastLeftLight.transform.localPosition.z + distanceCenter*0.75f);
 
 		for(int i = (qtde); i < qtde+littleQtde; i++)
 		{
@@ -454,7 +454,7 @@ public class RunwayLights : MonoBehaviour {
 		dist = distanceFromCenter*1.5f/qtdeHalf;
 		// Row of qtdeGreenLights/2 lights with spacing 1.5*half-width/count, e.g. 30/10 = 3, one
 		// and a quarter centre spacings out, also split in the middle.
-		position = new Vector3(-dist*(qtdeHalf/2)-(dist/4), posY, right.transform.localPosition.z + distanceCenter*1.25f);
+		position = new Vector3(-dist*(qtdeHalf/2)-(dist/4), posY, lastLeftLight.transform.localPosition.z + distanceCenter*1.25f);
 
 		for(int i = qtde+littleQtde; i < qtde+littleQtde+qtdeHalf; i++)
 		{
@@ -488,13 +488,13 @@ public class RunwayLights : MonoBehaviour {
 		}
 		
 		int qtdeTakeoff = 5;
-		position = new Vector3(0, posY, right.transform.localPosition.z);
+		position = new Vector3(0, posY, lastLeftLight.transform.localPosition.z);
 		dist = distanceLeftRight/5;
 		int dst = 1;
 		
 		for(int i = 0; i < qtdeTakeoff; i++)
 		{
-			position.z = right.transform.localPosition.z + (dst*dist);
+			position.z = lastLeftLight.transform.localPosition.z + (dst*dist);
 			dst++;
 			
 			Vector3 leftPosition = new Vector3(-distanceFromCenter, position.y, position.z);
