@@ -568,7 +568,7 @@ public class MainMenuController : MonoBehaviour
 	{
 		// Fuel is sold only while the balance is below 10, one unit per FUEL_PRICE of money.
 		// Without enough money, a gas purchase is started.
-		if(Unibiller.GetCurrencyBalance(Unibiller.AllCurrencies[1].ToString()) < 10)
+		if(Unibiller.GetCurrencyBalance(Unibiller.AllCurrencies[1].ToString()) < MAX_GAS)
 		{
 			if(Unibiller.GetCurrencyBalance(Unibiller.AllCurrencies[0].ToString()) >= FUEL_PRICE)
 			{

@@ -104,7 +104,7 @@ public class MissionCreator : MonoBehaviour {
 		int currentWheater = (int)MethereologyStatus;
 		// Only notset (-1) reads the stored WEATHER preference, which is 0 when never saved; any
 		// other inspector value is used unchanged.
-		if(currentWheater==-1){
+		if(currentWheater==(int)Methereology.notset){
 			currentWheater = int.Parse(mission.wheater);
 			currentWheater =  currentWheater>=2?1:currentWheater;
 			currentWheater =   PlayerPrefs.GetInt(WEATHER);
