@@ -194,7 +194,7 @@ public class ActiveRotationArea : MonoBehaviour
 			// activeAxis.x of zero turns rotation off.
 			rotationCamera.pivot.Rotate( new Vector3(0, activeAxis.x * ( deltaX + currentRotationSpeed ) * Time.deltaTime, 0) );
 			rotationCamera.transform.Translate( new Vector3(0, deltaY * Time.deltaTime * .05f, 0) );
-			rotationCamera.transform.transform.localPosition = new Vector3( startPositionCamera.x, rotationCamera.transform.transform.localPosition.y, startPositionCamera.z );
+			rotationCamera.transform.localPosition = new Vector3( startPositionCamera.x, rotationCamera.transform.localPosition.y, startPositionCamera.z );
 
 			// Height is clamped only while the drag pushes past the limit, so moving back inside
 			// the range stays free.

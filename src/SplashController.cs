@@ -6,7 +6,6 @@ public class SplashController : MonoBehaviour {
     void Start()
     {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // The splash stays up one second before loading begins.
         Invoke("loadGame", 1.0f);
     }

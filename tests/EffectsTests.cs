@@ -4,7 +4,7 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 9: weather, storm, engine effects, airport lights, sound and cameras in the flight.</summary>
+/// <summary>Weather, storm, engine effects, airport lights, sound and cameras in the flight.</summary>
 public class EffectsTests : GameTest
 {
 	/// <summary>From the menu into the mission (aircraft in indice order) in the weather; one frame in.</summary>
